@@ -139,9 +139,3 @@ public class ElevatorBehavior : MonoBehaviour {
 
 
 }
-public enum ElevatorStatus {
-	
-	Up =0,
-	Down
-	
-}

@@ -105,9 +105,9 @@ public class GosmaBehavior : MonoBehaviour
 		{
 			return;
 		}
-		// Each difficulty sets its own cooldown and sight range: Easy waits 1 s with range
+		// Each difficulty sets its own cooldown and sight range: Normal waits 1 s with range
 		// DistanceToSee, Medium 1 s with 2x range, Hard 2 s with 4x range.
-		if(CurrentDificult == EnemyDificult.Easy)
+		if(CurrentDificult == EnemyDificult.Normal)
 		{
 			if(TimeToNextAttack > 1)
 			{
@@ -127,7 +127,7 @@ public class GosmaBehavior : MonoBehaviour
 				if(currentBaseState.nameHash == AttackNormal1)
 				{
 					audio.PlayOneShot(MonsterSounds[2]);
-					// Raises the collider during the Easy attack. The else branch drops it back to
+					// Raises the collider during the Normal attack. The else branch drops it back to
 					// 0.1.
 					GetComponent<BoxCollider2D>().center = new Vector2(0,.26f);
 					CanWalk = false;

@@ -1,0 +1,455 @@
+// The host's part: the game's three levels built in code, as Unity would load them from the scene
+// files, which are not in this project. Each holds only the objects, children, tags, layers and field
+// values that the scripts look up; art and sound are blank placeholders.
+using System.Collections.Generic;
+using System.Linq;
+using TouchScript.Gestures;
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.Levels[0] = Title;
+        Engine.Levels[1] = Game;
+        Engine.Levels[2] = Credits;
+    }
+
+    /// <summary>Empties the engine, loads a level and plays its first frame.</summary>
+    public static void Play(int level)
+    {
+        Engine.Reset();
+        Register();
+        Application.LoadLevel(level);
+        Engine.Step();
+        Engine.Step();
+    }
+
+    /// <summary>Steps frames of 1/60 s until the condition holds or the seconds run out.</summary>
+    public static bool RunUntil(System.Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            if (condition()) return true;
+            Engine.Step();
+        }
+        return condition();
+    }
+
+    /// <summary>Where the object shows on the screen of the main camera.</summary>
+    public static Vector2 ScreenPoint(GameObject target)
+    {
+        var camera = Camera.main;
+        var offset = target.transform.position - camera.transform.position;
+        float x = (offset.x / (camera.orthographicSize * camera.aspect) + 1) / 2 * Screen.width;
+        float y = (offset.y / camera.orthographicSize + 1) / 2 * Screen.height;
+        return new Vector2(x, y);
+    }
+
+    /// <summary>A finger on the object for one frame in the given phase, then lifted.</summary>
+    public static void Touch(GameObject target, TouchPhase phase = TouchPhase.Began)
+    {
+        Engine.SetTouches(new UnityEngine.Touch { position = ScreenPoint(target), phase = phase });
+        Engine.Step();
+        Engine.SetTouches();
+    }
+
+    // ---- building blocks ----
+
+    static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.parent = parent.transform;
+        g.transform.position = new Vector3(x, y, 0);
+        if (!active) g.SetActive(false);
+        return g;
+    }
+
+    static GameObject Art(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+    {
+        var g = Obj(name, parent, x, y, active);
+        g.AddComponent<SpriteRenderer>().sprite = Blank(name);
+        return g;
+    }
+
+    static Sprite Blank(string name) { return new Sprite { name = name }; }
+
+    static Sprite[] Blanks(string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => Blank(name + i)).ToArray();
+    }
+
+    static AudioClip Sound(string name, float seconds = 1)
+    {
+        return AudioClip.Create(name, (int)(seconds * 8000), 1, 8000, false);
+    }
+
+    static AudioClip[] Sounds(string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => Sound(name + i)).ToArray();
+    }
+
+    static BoxCollider2D Box(GameObject g, float width, float height, bool trigger = false)
+    {
+        var box = g.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static GameObject Ground(string name, GameObject parent, float x, float y, float width, float height)
+    {
+        var g = Obj(name, parent, x, y);
+        g.tag = "Ground";
+        g.layer = LayerMask.NameToLayer("Ground");
+        Box(g, width, height);
+        return g;
+    }
+
+    /// <summary>A touch button: a 3D box for the ray, a press gesture, and the message it sends.</summary>
+    static GameObject Button(string name, GameObject parent, float x, float y, string message, GameObject target,
+        bool findPlayer = false, bool active = true)
+    {
+        var g = Art(name, parent, x, y, active);
+        g.layer = 5;
+        g.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 1);
+        g.AddComponent<PressGesture>();
+        var control = g.AddComponent<ButtonControll>();
+        control.message = message;
+        control.target = target;
+        control.FindPlayer = findPlayer;
+        return g;
+    }
+
+    // ---- level 0: the title ----
+
+    static GameObject MainCamera(Vector3 position)
+    {
+        var camera = Obj("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.position = position;
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioSource>();
+        return camera;
+    }
+
+    static void Title()
+    {
+        var camera = MainCamera(new Vector3(0, 0, -10));
+        camera.AddComponent<Menu>();
+        var menu = camera.AddComponent<MenuInicial>();
+        menu.Audios = Sounds("MenuSound", 2);
+
+        menu.button1 = Labelled(Button("ResetSaveButton", null, -4, -3, "ResetSave", camera), 3);
+        menu.button2 = Labelled(Button("QuitButton", null, 0, -3, "QuitGame", camera), 2);
+        menu.button3 = Labelled(Button("StartButton", null, 4, -3, "StartGame", camera), 2);
+        menu.button4 = Art("RemoveAdsButton", null, 7, 4);
+        Button("CreditsButton", null, -7, 4, "testecredit", camera);
+        menu.GameName = Art("GameName", null, 0, 2);
+        menu.KoreanGameName = Art("KoreanGameName", null, 0, 2);
+        menu.Torch1 = Art("Torch1", null, -6, 0);
+        menu.Torch2 = Art("Torch2", null, 6, 0);
+        menu.LogoAnimation = Art("LogoAnimation");
+        menu.Loading = Labelled(Art("Loading", null, 0, -4.5f), 2);
+        menu.Background = Art("Background");
+        menu.EraseData = Art("EraseData", null, 0, 0, false);
+        Button("ConfirmResetButton", menu.EraseData, -2, 0, "ConfirmReset", camera);
+        Button("CancelButton", menu.EraseData, 2, 0, "Cancel", camera);
+    }
+
+    /// <summary>Label children: 0 the Korean text (hidden), the others the default text.</summary>
+    static GameObject Labelled(GameObject button, int labels)
+    {
+        var p = button.transform.position;
+        Art("KoreanLabel", button, p.x, p.y, false);
+        for (int i = 1; i < labels; i++) Art("Label" + i, button, p.x, p.y);
+        return button;
+    }
+
+    // ---- level 2: the credits ----
+
+    static void Credits()
+    {
+        MainCamera(new Vector3(0, 0, -10));
+        var credits = Obj("EndGame");
+        credits.AddComponent<AudioSource>();
+        var end = credits.AddComponent<EndGameCredits>();
+        end.AudiosEffect = Sounds("CreditsMusic", 1);
+        end.Fundo = Art("Fundo");
+        end.Creditos = Art("Creditos", null, 0, -10);
+        end.TheEnd = Art("TheEnd");
+        end.dialog = Blanks("Dialog", 10);
+        end.dialogKorean = Blanks("DialogKorean", 10);
+        end.DialogBoss = Art("DialogBoss", null, 1, 2, false);
+        end.DialogPlayer = Art("DialogPlayer", null, -1, 2, false);
+        end.Boss = Art("Boss", null, 2, 0);
+        end.Boss.AddComponent<Animator>();
+    }
+
+    // ---- level 1: the game ----
+
+    public static readonly Vector2 NewGameSpot = new Vector2(-12.36796f, 1.517669f);
+
+    static void Game()
+    {
+        var camera = MainCamera(new Vector3(-12f, 1.68f, -0.5f));
+        camera.AddComponent<Menu>();
+        var input = camera.AddComponent<TouchInputControll>();
+        input.touchInputMask = 1 << 5;
+        foreach (var notice in new[] { "GetItensText", "weaponInscreted", "heartInscreted", "manaInscreted", "heartfortified" })
+            Art(notice, camera, 0, 0, false);
+
+        var option = Obj("GameOption");
+        option.AddComponent<AudioSource>();
+        var player = PlayerPrefab();
+
+        var view = camera.AddComponent<CameraBehavior>();
+        view.CameraAdjustHigh = 0.2f;
+        view.GameOver = Art("GameOver", null, 0, 0, false);
+        view.CastlePlace = Art("CastlePlace", null, 0, 0, false);
+        view.ButtonPauseAdjust = Button("ButtonPause", null, 0, 0, "PauseGame", option);
+        view.ButtonLeftAdjust = MoveButton("ButtonLeft", true);
+        view.ButtonRightAdjust = MoveButton("ButtonRight", false);
+        view.ButtonAttackAdjust = Button("ButtonAttack", null, 0, 0, "Attack", player, true);
+        view.ButtonJumpAdjust = Button("ButtonJump", null, 0, 0, "Jump", player, true);
+
+        var gui = option.AddComponent<GameGUI>();
+        gui.FoundPlayer = false;
+        gui.Player = player;
+        gui.TimeRespawnDead = 1;
+        gui.Contador = Obj("Contador").AddComponent<TextMesh>();
+        gui.FullHeart = Blank("FullHeart");
+        gui.EmptyHeart = Blank("EmptyHeart");
+        gui.GoldHeart = Blank("GoldHeart");
+        view.HeartToAdjust = Obj("HeartsHUD");
+        gui.Hearts = Enumerable.Range(0, 10).Select(i => Art("Heart" + (i + 1), view.HeartToAdjust, 0.2f * i, 0)).ToArray();
+        view.ManaBarAdjust = Obj("ManaHUD");
+        gui.ManaBar = Art("ManaBar", view.ManaBarAdjust, 0, 0, false);
+        gui.CurrentManaSize = Art("CurrentMana", gui.ManaBar);
+        gui.SpritesNumbers = Enumerable.Range(0, 10).Select(i => Blank("Number" + i)).ToArray();
+        gui.WeaponLevelGame = Art("WeaponLevel");
+        gui.KeyStoneGUI = Art("KeyStoneIcon", null, 0, 0, false);
+        gui.BloodStoneGUI = Art("BloodStoneIcon", null, 0, 0, false);
+        gui.Unidade = Art("Units");
+        gui.Dezena = Art("Tens");
+        gui.Centena = Art("Hundreds");
+        gui.ButtonSoundEffect = Sound("Button");
+        gui.SoundInicial = Sound("StartMusic");
+        gui.ItensDesc = Blanks("ItemText", 10);
+        gui.ItensDescKorean = Blanks("ItemTextKorean", 10);
+
+        gui.GameMenusOpen = Art("GameMenus", null, 0, 0, false);
+        Button("ResumeButton", gui.GameMenusOpen, -2, 0, "ResumeGame", option);
+        Button("StatusButton", gui.GameMenusOpen, 0, 0, "StatusOpen", option);
+        Button("QuitGameButton", gui.GameMenusOpen, 2, 0, "QuitGame", option);
+        gui.StatusChar = Art("StatusChar", null, 0, 0, false);
+        gui.Slotsmenu = new[] { "Boots_Jump", "ring_str", "holy_Spell", "StaffofMana", "Heal_Spell", "Haste_Spell",
+            "ArmorPower", "HelmetTrue", "Amulet of mage", "Shield_spell" }
+            .Select((slot, i) => Art(slot, gui.StatusChar, -4 + i, 1)).ToArray();
+        gui.ItensDescObj = Art("ItemDescription", gui.StatusChar, 0, -1, false);
+        Button("ShowDescriptionButton", gui.StatusChar, -2, -3, "CallItensDesc", option);
+        Button("CloseDescriptionButton", gui.StatusChar, 0, -3, "CloseItensDesc", option);
+        Button("CloseStatusButton", gui.StatusChar, 2, -3, "ResumeGame", option);
+
+        gui.InicialEventBoss = OpeningEventPrefab();
+        gui.RingStr = ItemPrefab("RingRock");
+        gui.BootsJump = ItemPrefab("BootsJump");
+        gui.KeyStone = ItemPrefab("KeyStone");
+        gui.StaffOfMana = ItemPrefab("StaffOfMana");
+        gui.HealSpell = ItemPrefab("HealSpell");
+        gui.HasteSpell = ItemPrefab("HasteSpell");
+        gui.ShieldSpell = ItemPrefab("ShieldSpell");
+        gui.HolySpell = ItemPrefab("HolySpell");
+        gui.HelmetTrue = ItemPrefab("HelmetOfTrue");
+        gui.ArmorPower = ItemPrefab("ArmorOfPower");
+        gui.AmuletOfMage = ItemPrefab("AmuletOfMage");
+        gui.PieceHeart = ItemPrefab("PieceHeart", "PHeart", false);
+        gui.ManaADD = ItemPrefab("ManaAdd", "ManaAdd", false);
+        gui.WeaponUP = ItemPrefab("WeaponUp", "WeaponUpdate");
+        gui.HeartPosition = Enumerable.Range(0, 7).Select(i => new Vector2(100 + 5 * i, 50)).ToArray();
+        gui.ManaADDPosotion = Enumerable.Range(0, 4).Select(i => new Vector2(100 + 5 * i, 60)).ToArray();
+        gui.WeaponUPPosition = Enumerable.Range(0, 3).Select(i => new Vector2(100 + 5 * i, 70)).ToArray();
+        gui.Heartscollect = new int[7];
+        gui.ManaADDCollect = new int[4];
+        gui.WeaponUPCollect = new int[3];
+
+        ShopAt(5, 1.5f);
+
+        var start = Obj("StartGame");
+        Ground("Floor", start, -11, 0.967669f, 40, 0.5f);
+        SavePointIn(start, -10.5f, 1.517669f, new Vector4(-12.1323f, -9.31f, 1.680435f, 1.680435f));
+        var forest = Obj("Forest", null, 0, 0, false);
+        Ground("Floor", forest, 20, -0.5f, 20, 0.5f);
+        SavePointIn(forest, 25, 0.05f, new Vector4(12, 28, 0.5f, 0.5f));
+        var castle = Obj("Castle", null, 0, 0, false);
+        Ground("Floor", castle, 50, -0.5f, 20, 0.5f);
+        var cave = Obj("Cave", null, 0, 0, false);
+        Ground("Floor", cave, 80, -0.5f, 20, 0.5f);
+        gui.Fases = new[] { start, forest, castle, cave };
+        gui.RespawnRoom = new[] { start, forest };
+        gui.Portals = new[] { PortalIn(start, -5, 1.517669f), PortalIn(forest, 15, 0.05f), PortalIn(castle, 45, 0.05f), PortalIn(cave, 75, 0.05f) };
+        gui.IllusionWalls = new[] { IllusionWallIn(castle, 55, 0.5f) };
+        gui.OrbsActived = new[] { OrbIn(cave, 85, 1) };
+    }
+
+    static GameObject MoveButton(string name, bool left)
+    {
+        var g = Art(name);
+        g.layer = 5;
+        g.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1);
+        var move = g.AddComponent<ButtonMove>();
+        move.MoveLeft = left;
+        move.MoveRight = !left;
+        return g;
+    }
+
+    /// <summary>The player, as the prefab that GameGUI spawns.</summary>
+    static GameObject PlayerPrefab()
+    {
+        var player = Engine.Prefab("Player");
+        player.tag = "Player";
+        player.AddComponent<Rigidbody2D>();
+        Box(player, 0.3f, 0.6f).sharedMaterial = new PhysicsMaterial2D();
+        player.AddComponent<AudioSource>();
+        var kid = Art("KidForm", player);
+        kid.tag = "Weapon";
+        kid.AddComponent<Animator>();
+        var weapon = Box(kid, 0.6f, 0.5f, true);
+        weapon.center = new Vector2(0.15f, 0);
+        weapon.enabled = false;
+        var shield = Art("ShieldSpell", player, 0, 0, false);
+        var colours = shield.AddComponent<ShieldSpell>();
+        colours.Colors = new Color32[6];
+        colours.Actived = true;
+        var jumpEffect = Engine.Prefab("SJumpEffect");
+        jumpEffect.AddComponent<SpriteRenderer>();
+        jumpEffect.AddComponent<DestroyHimself>().timeToDestroy = 0.5f;
+
+        var hero = player.AddComponent<CharacterController>();
+        hero.PlayersAudios = Sounds("PlayerSound", 14);
+        hero.KidForm = kid;
+        hero.SJumpEffect = jumpEffect;
+        hero.FootCollider1 = Obj("Foot1", player, -0.1f, -0.35f).transform;
+        hero.FootCollider2 = Obj("Foot2", player, 0.1f, -0.35f).transform;
+        hero.ShieldSpell = shield;
+        hero.HealSpell = Art("HealSpell", player, 0, 0, false);
+        hero.HolySpell = Art("HolySpell", player, 0, 0, false);
+        return player;
+    }
+
+    /// <summary>A pickup prefab: its clone is named "name(Clone)", as GetItem reads it.</summary>
+    static GameObject ItemPrefab(string name, string tag = "Item", bool trigger = true)
+    {
+        var item = Engine.Prefab(name);
+        item.tag = tag;
+        item.AddComponent<SpriteRenderer>().sprite = Blank(name);
+        Box(item, 0.3f, 0.3f, trigger);
+        return item;
+    }
+
+    static GameObject OpeningEventPrefab()
+    {
+        var opening = Engine.Prefab("InicialEvent");
+        Box(opening, 0.5f, 2, true);
+        opening.AddComponent<AudioSource>();
+        var dialog = opening.AddComponent<StartDialogBehavior>();
+        dialog.LaughEvil = Sound("LaughEvil");
+        dialog.BossDialog = Blanks("BossDialog", 3);
+        dialog.BossDialogKorean = Blanks("BossDialogKorean", 3);
+        dialog.PlayerDialogKorean = Blank("PlayerDialogKorean");
+        dialog.DialogBoss = Art("DialogBoss", opening, 0.5f, 1, false);
+        dialog.PlayerDialog = Art("PlayerDialog", opening, -0.5f, 1, false);
+        dialog.boss = Art("Boss", opening, 1, 0);
+        dialog.AnimMonster = dialog.boss.AddComponent<Animator>();
+        return opening;
+    }
+
+    static void SavePointIn(GameObject room, float x, float y, Vector4 cameraLimits)
+    {
+        var point = Obj("SavePoint", room, x, y);
+        Box(point, 0.5f, 1, true);
+        point.AddComponent<AudioSource>();
+        Art("SaveText", point, x, y + 1, false);
+        var save = point.AddComponent<SaveBehavior>();
+        save.Savings = Blanks("Saving", 2);
+        save.KoreanSavings = Blanks("SavingKorean", 2);
+        save.KoreanYesNo = Blanks("YesNoKorean", 2);
+        save.yes = Button("SaveYes", point, x - 0.5f, y + 0.5f, "ButtonYes", point, false, false);
+        save.no = Button("SaveNo", point, x + 0.5f, y + 0.5f, "ButtonNo", point, false, false);
+        save.Particulas = Art("Particles", point, x, y, false);
+        save.SaveButton = Sound("Save");
+        save.SoundButtons = Sound("SaveButtons");
+        save.RoomPositionCamera = cameraLimits;
+        save.roomMusic = Sound(room.name + "Music", 30);
+    }
+
+    static GameObject PortalIn(GameObject room, float x, float y)
+    {
+        var portal = Obj("Portal", room, x, y);
+        Box(portal, 0.5f, 1, true);
+        portal.AddComponent<AudioSource>();
+        var teleport = portal.AddComponent<TeleportBehavior>();
+        teleport.mesh = Art("PortalMesh", portal, x, y);
+        teleport.TextSprite = Art("PortalText", portal, x, y + 1, false);
+        teleport.mensagensSprite = Blanks("PortalMessage", 3);
+        teleport.KoreanMensagemSprite = Blanks("PortalMessageKorean", 3);
+        teleport.KoreanYesNo = Blanks("YesNoKorean", 2);
+        teleport.SoundButtons = Sound("PortalButtons");
+        teleport.SoundTeleport = Sound("Teleport");
+        teleport.SoundActive = Sound("PortalActive");
+        teleport.yesButton = Button("PortalYes", portal, x - 0.5f, y + 0.5f, "EnterPortal", portal, false, false);
+        teleport.noButton = Button("PortalNo", portal, x + 0.5f, y + 0.5f, "CancelPortal", portal, false, false);
+        teleport.TeleportObj = Engine.Prefab("TeleportArrive");
+        teleport.TeleportObjR = Engine.Prefab("TeleportLeave");
+        teleport.CameraMaxLeft = x - 3;
+        teleport.CameraMaxRight = x + 3;
+        teleport.CameraMaxUp = y + 0.2f;
+        teleport.CameraMaxDown = y + 0.2f;
+        teleport.CameraColor = Color.blue;
+        return portal;
+    }
+
+    static GameObject IllusionWallIn(GameObject room, float x, float y)
+    {
+        var wall = Obj("IllusionWall", room, x, y);
+        Box(wall, 0.5f, 2);
+        wall.AddComponent<AudioSource>();
+        wall.AddComponent<Animator>();
+        for (int i = 0; i < 3; i++) Art("WallPart" + i, wall, x, y - 0.5f + 0.5f * i);
+        wall.AddComponent<IllusionWall>().AudioEffect = Sound("WallBreak");
+        return wall;
+    }
+
+    static GameObject OrbIn(GameObject room, float x, float y)
+    {
+        var orb = Art("Orb", room, x, y);
+        orb.AddComponent<OrbActivation>();
+        return orb;
+    }
+
+    static void ShopAt(float x, float y)
+    {
+        var shop = Obj("Shopping", null, x, y);
+        Box(shop, 0.5f, 1, true);
+        shop.AddComponent<AudioSource>();
+        var sara = shop.AddComponent<Shopping>();
+        sara.Mensagens = Blanks("ShopMessage", 4);
+        sara.MensagensKorean = Blanks("ShopMessageKorean", 4);
+        sara.MensagensObj = Art("ShopText", shop, x, y + 1, false);
+        sara.MensagensPlayer = Art("PlayerAnswer", null, x, y, false);
+        sara.ButtonYes = Button("ShopYes", shop, x - 0.5f, y + 0.5f, "Yes", shop, false, false);
+        sara.ButtonNo = Button("ShopNo", shop, x + 0.5f, y + 0.5f, "No", shop, false, false);
+        sara.SoundEffect = Sound("ShopButton");
+        sara.SoundItens = Sound("ShopItem");
+        sara.MenuItens = Art("ShopMenu", shop, x, y + 1.5f, false);
+        sara.Heartbutton = Button("HeartButton", sara.MenuItens, x - 1, y + 1.5f, "Heart", shop);
+        sara.WeaponButton = Button("SwordButton", sara.MenuItens, x, y + 1.5f, "Sword", shop);
+        sara.HasteButton = Button("HasteButton", sara.MenuItens, x + 1, y + 1.5f, "Haste", shop);
+        foreach (var item in new[] { sara.Heartbutton, sara.WeaponButton, sara.HasteButton })
+            Art("Price", item, item.transform.position.x, item.transform.position.y - 0.3f);
+        Button("CloseShopButton", sara.MenuItens, x + 2, y + 1.5f, "Close", shop);
+        sara.noMoney = Art("NoMoney", null, x, y, false);
+        sara.yesNo = Blanks("ShopYesNoKorean", 2);
+        sara.HelloSara = Blank("HelloSaraKorean");
+    }
+}

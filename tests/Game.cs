@@ -1,0 +1,46 @@
+// Shared steps of the tests: the engine holds one scene, so the tests run one at a time.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+    /// <summary>A new game from the title, played until the player has respawned in level 1.</summary>
+    public static CharacterController NewGame()
+    {
+        PlayerPrefs.DeleteAll();
+        return Continue();
+    }
+
+    /// <summary>The title's start, then level 1 until the player has respawned from the save.</summary>
+    public static CharacterController Continue()
+    {
+        Scenes.Play(0);
+        GameObject.Find("Main Camera").SendMessage("StartGame");
+        Assert.True(Scenes.RunUntil(() => Application.loadedLevel == 1 && Player() != null && Camera.main != null, 10));
+        Engine.Run(0.5f);
+        return Player().GetComponent<CharacterController>();
+    }
+
+    public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
+
+    public static GameGUI Gui() { return GameObject.Find("GameOption").GetComponent<GameGUI>(); }
+
+    /// <summary>An object the player runs into: a collider at the player's place.</summary>
+    public static GameObject Touching(string tag, bool trigger, string name = "Thing")
+    {
+        var thing = new GameObject(name) { tag = tag };
+        thing.transform.position = Player().transform.position;
+        var box = thing.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(0.2f, 0.2f);
+        box.isTrigger = trigger;
+        return thing;
+    }
+
+    public static int Count(string name)
+    {
+        return Object.FindObjectsOfType<GameObject>().Count(g => g.name == name);
+    }
+}

@@ -91,4 +91,45 @@ public class TitleTests
         Assert.Equal(7f, PlayerPrefs.GetFloat("Hearts"));
         Assert.False(PlayerPrefs.HasKey("Mana"));
     }
+
+    [Fact]
+    public void EraseSaveAsksFirstThenConfirmingDeletesThePrefsAndCancellingKeepsThem()
+    {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetFloat("LocalX", 3);
+        Scenes.Play(0);
+        Engine.Run(5.3f);
+        var menu = Menu();
+        Scenes.Touch(menu.button1);
+        Assert.True(menu.EraseData.activeSelf);
+        Assert.False(menu.button3.activeSelf);
+        Assert.Equal(Color.blue, menu.button1.transform.GetChild(1).GetComponent<SpriteRenderer>().color);
+        Engine.Run(0.5f);
+        Assert.Equal(Color.white, menu.button1.transform.GetChild(1).GetComponent<SpriteRenderer>().color);
+        Scenes.Touch(GameObject.Find("CancelButton"));
+        Assert.False(menu.EraseData.activeSelf);
+        Assert.True(menu.button3.activeSelf);
+        Assert.Equal(3f, PlayerPrefs.GetFloat("LocalX"));
+
+        Scenes.Touch(menu.button1);
+        Engine.Step();
+        Scenes.Touch(GameObject.Find("ConfirmResetButton"));
+        Assert.False(menu.EraseData.activeSelf);
+        Assert.True(menu.button1.activeSelf);
+        Assert.False(PlayerPrefs.HasKey("LocalX"));
+    }
+
+    [Fact]
+    public void QuitButtonQuitsAndTheCreditsShortcutLoadsLevelTwo()
+    {
+        PlayerPrefs.DeleteAll();
+        Scenes.Play(0);
+        Engine.Run(5.3f);
+        Scenes.Touch(Menu().button2);
+        Assert.True(Engine.QuitRequested);
+        Assert.Equal(Color.blue, Menu().button2.transform.GetChild(0).GetComponent<SpriteRenderer>().color);
+        Scenes.Touch(GameObject.Find("CreditsButton"));
+        Assert.Equal(2, Application.loadedLevel);
+        Assert.NotNull(GameObject.Find("EndGame"));
+    }
 }

@@ -6,6 +6,14 @@ public class TitleTests
 {
     static MenuInicial Menu() { return GameObject.Find("Main Camera").GetComponent<MenuInicial>(); }
 
+    /// <summary>The title, played until its buttons show.</summary>
+    static MenuInicial Buttons()
+    {
+        Scenes.Play(0);
+        Engine.Run(5.3f);
+        return Menu();
+    }
+
     [Fact]
     public void TitleShowsTheLogoThenTheButtonsAndTheAdButtonOnlyWithoutAPurchase()
     {
@@ -26,9 +34,7 @@ public class TitleTests
         Assert.True(banner.ActiveBanner);
 
         PlayerPrefs.SetInt("no_ads", 1);
-        Scenes.Play(0);
-        Engine.Run(5.3f);
-        Assert.True(Menu().button3.activeSelf);
+        Assert.True(Buttons().button3.activeSelf);
         Assert.False(Menu().button4.activeSelf);
     }
 
@@ -40,9 +46,7 @@ public class TitleTests
         Environment.SetEnvironmentVariable("LANG", "ko_KR.UTF-8");
         try
         {
-            Scenes.Play(0);
-            Engine.Run(5.3f);
-            var menu = Menu();
+            var menu = Buttons();
             Assert.True(menu.KoreanGameName.activeSelf);
             Assert.False(menu.GameName.activeSelf);
             Assert.True(menu.button3.transform.GetChild(0).gameObject.activeSelf);
@@ -55,9 +59,7 @@ public class TitleTests
     public void StartButtonWritesANewGameMovesTheCameraAndLoadsLevelOne()
     {
         PlayerPrefs.DeleteAll();
-        Scenes.Play(0);
-        Engine.Run(5.3f);
-        var menu = Menu();
+        var menu = Buttons();
         Scenes.Touch(menu.button3);
         Assert.False(menu.button1.activeSelf);
         Assert.False(menu.GameName.activeSelf);
@@ -84,9 +86,7 @@ public class TitleTests
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetFloat("LocalX", 3);
         PlayerPrefs.SetFloat("Hearts", 7);
-        Scenes.Play(0);
-        Engine.Run(5.3f);
-        Scenes.Touch(Menu().button3);
+        Scenes.Touch(Buttons().button3);
         Assert.Equal(3f, PlayerPrefs.GetFloat("LocalX"));
         Assert.Equal(7f, PlayerPrefs.GetFloat("Hearts"));
         Assert.False(PlayerPrefs.HasKey("Mana"));
@@ -97,9 +97,7 @@ public class TitleTests
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetFloat("LocalX", 3);
-        Scenes.Play(0);
-        Engine.Run(5.3f);
-        var menu = Menu();
+        var menu = Buttons();
         Scenes.Touch(menu.button1);
         Assert.True(menu.EraseData.activeSelf);
         Assert.False(menu.button3.activeSelf);
@@ -123,9 +121,7 @@ public class TitleTests
     public void QuitButtonQuitsAndTheCreditsShortcutLoadsLevelTwo()
     {
         PlayerPrefs.DeleteAll();
-        Scenes.Play(0);
-        Engine.Run(5.3f);
-        Scenes.Touch(Menu().button2);
+        Scenes.Touch(Buttons().button2);
         Assert.True(Engine.QuitRequested);
         Assert.Equal(Color.blue, Menu().button2.transform.GetChild(0).GetComponent<SpriteRenderer>().color);
         Scenes.Touch(GameObject.Find("CreditsButton"));

@@ -285,11 +285,54 @@ public static class Scenes
         Ground("Floor", castle, 50, -0.5f, 20, 0.5f);
         var cave = Obj("Cave", null, 0, 0, false);
         Ground("Floor", cave, 80, -0.5f, 20, 0.5f);
-        gui.Fases = new[] { start, forest, castle, cave };
+        rooms.Clear();
+        rooms.AddRange(new[] { start, forest, castle, cave });
+        FlyingMonster(Room("Bats", 200), 210, 0.5f);
+        gui.Fases = rooms.ToArray();
         gui.RespawnRoom = new[] { start, forest };
         gui.Portals = new[] { PortalIn(start, -5, 1.517669f), PortalIn(forest, 15, 0.05f), PortalIn(castle, 45, 0.05f), PortalIn(cave, 75, 0.05f) };
         gui.IllusionWalls = new[] { IllusionWallIn(castle, 55, 0.5f) };
         gui.OrbsActived = new[] { OrbIn(cave, 85, 1) };
+    }
+
+    static readonly List<GameObject> rooms = new List<GameObject>();
+
+    /// <summary>A room, off until the player reaches it: a floor 20 units wide whose top is at y 0.</summary>
+    static GameObject Room(string name, float x)
+    {
+        var room = Obj(name, null, 0, 0, false);
+        Ground("Floor", room, x + 10, -0.25f, 20, 0.5f);
+        rooms.Add(room);
+        return room;
+    }
+
+    static GameObject Flare()
+    {
+        var flare = Engine.Prefab("MagicFlare");
+        flare.AddComponent<SpriteRenderer>();
+        flare.AddComponent<DestroyHimself>().timeToDestroy = 0.3f;
+        return flare;
+    }
+
+    /// <summary>An enemy's body: tagged, a trigger box, a rigidbody, a sound source and an animated sprite child.</summary>
+    static GameObject Enemy(string name, GameObject parent, float x, float y, string tag = "Enemy")
+    {
+        var enemy = Obj(name, parent, x, y);
+        enemy.tag = tag;
+        Box(enemy, 0.3f, 0.3f, true);
+        enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
+        enemy.AddComponent<AudioSource>();
+        Art("Sprite", enemy, x, y).AddComponent<Animator>();
+        return enemy;
+    }
+
+    static GameObject FlyingMonster(GameObject parent, float x, float y)
+    {
+        var bat = Enemy("Bat", parent, x, y);
+        var monster = bat.AddComponent<MonsterScript>();
+        monster.MonsterSounds = Sounds("BatSound", 2);
+        monster.MagicFlare = Flare();
+        return bat;
     }
 
     static GameObject MoveButton(string name, bool left)

@@ -709,9 +709,8 @@ public class CharacterController : MonoBehaviour
         else
         {
             StartCoroutine("DelayDesativeText");
-            // Every item except KeyStone grants DoubleJump, whatever its name, and locks control
-            // until DelayDesativeText runs 5 seconds later.
-            DoubleJump = true;
+            // Every item except KeyStone locks control until DelayDesativeText runs 5 seconds
+            // later.
             CancelControl = true;
             if (test == "BootsJump(Clone)")
             {

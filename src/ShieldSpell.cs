@@ -29,10 +29,10 @@ public class ShieldSpell : MonoBehaviour {
 		
 		
 			timecount +=  Time.deltaTime;
-			// timecount is never reset, so after the first TimeChangeColor seconds the colour
-			// changes every frame.
+			// The colour changes once every TimeChangeColor seconds.
 			if ( timecount > TimeChangeColor ) {
 			if ( Actived ) {
+			timecount = 0;
 			countColor ++;
 			if ( countColor >= Colors.Length ) {
 			countColor = 0;

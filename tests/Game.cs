@@ -39,6 +39,15 @@ static class Game
         return thing;
     }
 
+    /// <summary>Turns a room on and puts the player at a spot in it.</summary>
+    public static GameObject Room(string name, float x, float y)
+    {
+        var room = Gui().Fases.First(f => f.name == name);
+        room.SetActive(true);
+        Player().transform.position = new Vector3(x, y, 0);
+        return room;
+    }
+
     public static int Count(string name)
     {
         return Object.FindObjectsOfType<GameObject>().Count(g => g.name == name);

@@ -24,7 +24,7 @@ public class RespawnTests
         Assert.Equal(1, Game.Count("22"));
         Assert.Empty(Engine.Errors);
 
-        Game.Touching("DeadZone", false);
+        Object.Destroy(Game.Touching("DeadZone", false));
         Engine.Run(1.6f);
         Assert.Null(Game.Player());
         Assert.True(Scenes.RunUntil(() => Game.Player() != null && Camera.main != null, 3));

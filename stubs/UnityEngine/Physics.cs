@@ -26,6 +26,13 @@ namespace UnityEngine
             max = c + half;
         }
 
+        internal bool WaitsForStart()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                if (t.gameObject.components.OfType<MonoBehaviour>().Any(b => b.awoken && b.enabled && !b.started)) return true;
+            return false;
+        }
+
         internal Rigidbody2D Body
         {
             get
@@ -140,7 +147,8 @@ namespace UnityEngine
         /// with a rigidbody, and sends the trigger or collision messages to both sides.</summary>
         internal static void UpdateContacts()
         {
-            var colliders = Active<Collider2D>().Where(c => c.enabled).ToList();
+            // An object whose scripts wait for Start joins the contacts on the frame after it.
+            var colliders = Active<Collider2D>().Where(c => c.enabled && !c.WaitsForStart()).ToList();
             var now = new Dictionary<(int, int), (Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {

@@ -394,8 +394,7 @@ public class GameGUI : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterController>().KnowShieldSpell = PlayerPrefs.GetInt("ShieldSpell", 0)>0?true:false;
 		GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterController>().KnowHolySpell = PlayerPrefs.GetInt("HolySpell", 0)>0?true:false;
         GameObject.Find("Shopping").GetComponent<Shopping>().WeaponAmount = PlayerPrefs.GetInt("ShopWeapon");
-        // HasteAmount is read from the ShopWeapon key, the same key as WeaponAmount.
-        GameObject.Find("Shopping").GetComponent<Shopping>().HasteAmount = PlayerPrefs.GetInt("ShopWeapon");
+        GameObject.Find("Shopping").GetComponent<Shopping>().HasteAmount = PlayerPrefs.GetInt("ShopHaste");
         GameObject.Find("Shopping").GetComponent<Shopping>().HeartAmount = PlayerPrefs.GetInt("ShopHeart");
         GameObject.Find("GameOption").GetComponent<GameGUI>().Portals[0].GetComponent<TeleportBehavior>().ActivedPortal = PlayerPrefs.GetInt("Teleport1", 0) > 0 ? true : false;
         GameObject.Find("GameOption").GetComponent<GameGUI>().Portals[1].GetComponent<TeleportBehavior>().ActivedPortal =  PlayerPrefs.GetInt("Teleport2", 0) > 0 ? true : false;

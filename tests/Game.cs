@@ -24,6 +24,17 @@ static class Game
         return Player().GetComponent<CharacterController>();
     }
 
+    /// <summary>The player runs into a dead zone, goes, and respawns from the save.</summary>
+    public static CharacterController Die()
+    {
+        Object.Destroy(Touching("DeadZone", false));
+        Engine.Run(1.6f);
+        Assert.Null(Player());
+        Assert.True(Scenes.RunUntil(() => Player() != null && Camera.main != null, 3));
+        Engine.Run(0.5f);
+        return Player().GetComponent<CharacterController>();
+    }
+
     public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
 
     public static GameGUI Gui() { return GameObject.Find("GameOption").GetComponent<GameGUI>(); }

@@ -24,11 +24,7 @@ public class RespawnTests
         Assert.Equal(1, Game.Count("22"));
         Assert.Empty(Engine.Errors);
 
-        Object.Destroy(Game.Touching("DeadZone", false));
-        Engine.Run(1.6f);
-        Assert.Null(Game.Player());
-        Assert.True(Scenes.RunUntil(() => Game.Player() != null && Camera.main != null, 3));
-        Engine.Run(0.3f);
+        Game.Die();
         Assert.Equal(1, Game.Count("RingRock(Clone)"));
         Assert.Equal(1, Game.Count("6"));
         Engine.Run(20f);

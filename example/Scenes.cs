@@ -288,11 +288,133 @@ public static class Scenes
         rooms.Clear();
         rooms.AddRange(new[] { start, forest, castle, cave });
         FlyingMonster(Room("Bats", 200), 210, 0.5f);
-        gui.Fases = rooms.ToArray();
         gui.RespawnRoom = new[] { start, forest };
         gui.Portals = new[] { PortalIn(start, -5, 1.517669f), PortalIn(forest, 15, 0.05f), PortalIn(castle, 45, 0.05f), PortalIn(cave, 75, 0.05f) };
         gui.IllusionWalls = new[] { IllusionWallIn(castle, 55, 0.5f) };
-        gui.OrbsActived = new[] { OrbIn(cave, 85, 1) };
+        KeyDoorIn(Room("DoorHall", 300), 310);
+        LastBossDoorIn(Room("LastBossDoor", 330), 340);
+        ElevatorIn(Room("Shaft", 360), 365);
+        PlatformsIn(Room("Platforms", 390));
+        gui.OrbsActived = new[] { OrbsIn(Room("Orbs", 420)) };
+        TriggersIn(Room("Triggers", 450), option);
+        gui.Fases = rooms.ToArray();
+    }
+
+    static GameObject BossWall(string name, GameObject parent, float x, float y, float destiny)
+    {
+        var wall = Art(name, parent, x, y);
+        wall.tag = "BossWall";
+        Box(wall, 0.3f, 3);
+        wall.AddComponent<AudioSource>();
+        var slide = wall.AddComponent<WallBoss>();
+        slide.DestinyPosition = destiny;
+        slide.SoundEffect = Sound("WallMove");
+        return wall;
+    }
+
+    static void KeyDoorIn(GameObject room, float x)
+    {
+        var door = Obj("KeyDoor", room, x, 0.5f);
+        Box(door, 1, 1, true);
+        door.AddComponent<AudioSource>();
+        door.AddComponent<Animator>();
+        Art("Hint", door, x, 1.5f, false);
+        Box(Obj("DoorBlock", door, x + 0.4f, 0.5f), 0.2f, 1);
+        door.AddComponent<Doors>().AudioEffect = Sound("DoorOpen");
+    }
+
+    static void LastBossDoorIn(GameObject room, float x)
+    {
+        var door = room.AddComponent<DoorLastBoss>();
+        door.Wall1 = BossWall("LastWall1", room, x - 2, 1.5f, x - 3);
+        door.Wall2 = BossWall("LastWall2", room, x + 2, 1.5f, x + 3);
+        door.SpritesBoss = Blanks("Statue", 4);
+        door.Statue1 = Art("Statue1", room, x - 1, 2);
+        door.Statue2 = Art("Statue2", room, x, 2);
+        door.Statue3 = Art("Statue3", room, x + 1, 2);
+    }
+
+    static void ElevatorIn(GameObject room, float x)
+    {
+        var lift = Art("Elevator", room, x, 0.04f);
+        Box(lift, 1, 0.5f, true);
+        lift.AddComponent<AudioSource>();
+        var ride = lift.AddComponent<ElevatorBehavior>();
+        ride.SoundEffect = Sound("Elevator");
+        ride.SpeedControl = 3;
+        ride.PositionDown = 0;
+        ride.PositionUp = 8;
+        Ground("UpperFloor", room, x + 3, 7.75f, 4, 0.5f);
+    }
+
+    static void PlatformsIn(GameObject room)
+    {
+        var moving = Art("MovingPlatform", room, 400, 0.5f);
+        Box(moving, 2, 0.2f);
+        var move = moving.AddComponent<PlataformBehavior>();
+        move.MoveLeftRight = true;
+        move.MoveLeftMax = 396;
+        move.MoveRightMax = 404;
+        move.MoveSpeedLeftRight = 1;
+
+        var falling = Art("FallingPlatform", room, 393, 0.5f);
+        Box(falling, 1, 0.2f);
+        falling.AddComponent<AudioSource>();
+        falling.AddComponent<PlataformDown>().DownSound = Sound("PlatformDown");
+        var remove = falling.AddComponent<DestroyHimself>();
+        remove.timeToDestroy = 2;
+        remove.enabled = false;
+
+        var hidden = Obj("HiddenPlatform", room, 407, 0.5f);
+        hidden.AddComponent<PlataformHide>().mesh = Art("HiddenMesh", hidden, 407, 0.5f);
+    }
+
+    static GameObject Statue(string name, GameObject room, float x, GameObject orb)
+    {
+        var statue = Art(name, room, x, 0.5f);
+        Box(statue, 0.5f, 1, true);
+        statue.AddComponent<AudioSource>();
+        var active = statue.AddComponent<StatueActive>();
+        active.EyeOne = Art("EyeOne", statue, x - 0.1f, 0.8f, false);
+        active.EyeTwo = Art("EyeTwo", statue, x + 0.1f, 0.8f, false);
+        active.OrbActive = orb;
+        active.SoundEffect = Sound("StatueLight");
+        return statue;
+    }
+
+    static GameObject OrbsIn(GameObject room)
+    {
+        var orb = Art("Orb", room, 425, 2);
+        orb.AddComponent<OrbActivation>();
+        Statue("StatueOrb", room, 425, orb);
+        Statue("StatueDark", room, 435, null);
+        var controller = Obj("OrbDoor", room, 430, 0.5f).AddComponent<OrbActivedController>();
+        controller.Orbs = new[] { orb };
+        controller.Wall1 = BossWall("OrbWall1", room, 438, 1.5f, 437);
+        controller.Wall2 = BossWall("OrbWall2", room, 439, 1.5f, 440);
+        room.AddComponent<DarknessRoom>().darkeffect = Art("Darkness", room, 430, 0, false);
+        return orb;
+    }
+
+    static void TriggersIn(GameObject room, GameObject option)
+    {
+        var lever = Obj("MoveTrigger", room, 455, 0.5f);
+        Box(lever, 0.5f, 1, true);
+        lever.AddComponent<AudioSource>();
+        var move = lever.AddComponent<GatilhoMove>();
+        move.ObjectToMove = Art("Stone", room, 457, 1.5f);
+        move.ObjectDestiny = new Vector3(457, 0.5f, 0);
+        move.destination = new Vector3(455, -0.5f, 0);
+        move.SoundEffect = Sound("StoneMove");
+
+        var relay = Obj("GameOverClear", room, 460, 0.5f);
+        Box(relay, 0.5f, 1, true);
+        var send = relay.AddComponent<SendOnTrigger>();
+        send.target = option;
+        send.message = "RespawnGameOver";
+        send.TagCollider = "Player";
+
+        Art("SpellGlow", room, 465, 1).AddComponent<AutoDisableSpell>();
     }
 
     static readonly List<GameObject> rooms = new List<GameObject>();
@@ -461,13 +583,6 @@ public static class Scenes
         for (int i = 0; i < 3; i++) Art("WallPart" + i, wall, x, y - 0.5f + 0.5f * i);
         wall.AddComponent<IllusionWall>().AudioEffect = Sound("WallBreak");
         return wall;
-    }
-
-    static GameObject OrbIn(GameObject room, float x, float y)
-    {
-        var orb = Art("Orb", room, x, y);
-        orb.AddComponent<OrbActivation>();
-        return orb;
     }
 
     static void ShopAt(float x, float y)

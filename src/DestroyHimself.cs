@@ -19,9 +19,8 @@ public class DestroyHimself : MonoBehaviour {
 			
 			if(Timefader > 0.4f){
 			
-				// Red is built from the alpha value and colour components (0..1) are cast straight
-				// to bytes.
-				GetComponent<SpriteRenderer>().color = new Color32((byte)GetComponent<SpriteRenderer>().color.a,(byte)GetComponent<SpriteRenderer>().color.g,(byte)GetComponent<SpriteRenderer>().color.b, (byte)(GetComponent<SpriteRenderer>().color.a - 1));
+				// Colour components (0..1) are cast straight to bytes.
+				GetComponent<SpriteRenderer>().color = new Color32((byte)GetComponent<SpriteRenderer>().color.r,(byte)GetComponent<SpriteRenderer>().color.g,(byte)GetComponent<SpriteRenderer>().color.b, (byte)(GetComponent<SpriteRenderer>().color.a - 1));
 				Timefader = 0;
 			}
 		}

@@ -79,9 +79,9 @@ public class PlataformBehavior : MonoBehaviour {
 	void OnCollisionStay2D (Collision2D coll) {
 		if(coll.collider.tag=="Player")
 		{
-			if(transform.position.x>MoveLeftMax && MoveLeft)
+			if(transform.position.x>MoveLeftMax-100 && MoveLeft)
 				coll.transform.position+= new Vector3(-MoveSpeedLeftRight,0,0) * Time.deltaTime;
-			else if(transform.position.x<MoveRightMax && MoveRight)
+			else if(transform.position.x<MoveRightMax-100 && MoveRight)
 				coll.transform.position+=new Vector3(MoveSpeedLeftRight,0,0) * Time.deltaTime;
 		}
 	}

@@ -54,9 +54,33 @@ static class Game
     public static GameObject Room(string name, float x, float y)
     {
         var room = Gui().Fases.First(f => f.name == name);
-        room.SetActive(true);
         Player().transform.position = new Vector3(x, y, 0);
+        room.SetActive(true);
+        Engine.Step();
         return room;
+    }
+
+    /// <summary>Moves the player to x and lets a few frames pass.</summary>
+    public static void Put(CharacterController hero, float x)
+    {
+        hero.transform.position = new Vector3(x, hero.transform.position.y, 0);
+        Engine.Run(0.1f);
+    }
+
+    /// <summary>Sends the messages of the on-screen buttons to the player, one a frame.</summary>
+    public static void Send(GameObject target, params string[] messages)
+    {
+        foreach (var message in messages) { target.SendMessage(message); Engine.Step(); }
+    }
+
+    /// <summary>An attack, with the Attack state played as the controller enters it, then Idle.</summary>
+    public static void Strike(CharacterController hero)
+    {
+        hero.SendMessage("Attack");
+        hero.animatorPlayer.Play("Attack");
+        Engine.Run(0.1f);
+        hero.animatorPlayer.Play("Idle");
+        Engine.Run(0.1f);
     }
 
     public static int Count(string name)

@@ -12,12 +12,6 @@ public class PlacesTests
         Engine.Step();
     }
 
-    static void Put(CharacterController hero, float x)
-    {
-        hero.transform.position = new Vector3(x, hero.transform.position.y, 0);
-        Engine.Run(0.1f);
-    }
-
     [Fact]
     public void SavePointAsksAndYesRefillsAndSavesTheRoomAndPlace()
     {
@@ -58,11 +52,11 @@ public class PlacesTests
         Assert.False(save.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(PlayerPrefs.HasKey("HeartCollect0"));
 
-        Put(hero, inside - 0.4f);
-        Put(hero, inside);
+        Game.Put(hero, inside - 0.4f);
+        Game.Put(hero, inside);
         Assert.False(hero.CancelControl);
-        Put(hero, inside - 0.8f);
-        Put(hero, inside);
+        Game.Put(hero, inside - 0.8f);
+        Game.Put(hero, inside);
         Assert.True(hero.CancelControl);
         Assert.True(save.transform.GetChild(0).gameObject.activeSelf);
     }
@@ -150,8 +144,8 @@ public class PlacesTests
         var portal = gui.Portals[0].GetComponent<TeleportBehavior>();
         var castle = gui.Portals[2].GetComponent<TeleportBehavior>();
         castle.ActivedPortal = true;
-        Put(hero, -7);
-        Put(hero, -5.3f);
+        Game.Put(hero, -7);
+        Game.Put(hero, -5.3f);
         Assert.True(portal.ActivedPortal);
         Assert.True(hero.CancelControl);
         Assert.Same(portal.mensagensSprite[0], portal.TextSprite.GetComponent<SpriteRenderer>().sprite);
@@ -161,16 +155,16 @@ public class PlacesTests
         Assert.False(portal.TextSprite.activeSelf);
         Assert.False(hero.CancelControl);
 
-        Put(hero, -7);
-        Put(hero, -5.3f);
+        Game.Put(hero, -7);
+        Game.Put(hero, -5.3f);
         Assert.Same(portal.mensagensSprite[2], portal.TextSprite.GetComponent<SpriteRenderer>().sprite);
         Engine.Step();
         Scenes.Touch(portal.noButton);
         Assert.False(portal.TextSprite.activeSelf);
         Assert.False(hero.CancelControl);
 
-        Put(hero, -7);
-        Put(hero, -5.3f);
+        Game.Put(hero, -7);
+        Game.Put(hero, -5.3f);
         Engine.Step();
         Scenes.Touch(portal.yesButton);
         Engine.Run(4.5f);
@@ -200,16 +194,16 @@ public class PlacesTests
         Assert.Equal(view.CameraMaxLeft, camera.position.x, 2);
         Assert.Equal(view.CameraMaxUp + view.CameraAdjustHigh, camera.position.y, 2);
         Assert.Equal(-0.5f, camera.position.z, 3);
-        Put(hero, -10);
+        Game.Put(hero, -10);
         Assert.True(camera.position.x < -10.2f);
         Engine.Run(2);
         Assert.Equal(-10f, camera.position.x, 2);
-        Put(hero, 20);
+        Game.Put(hero, 20);
         Engine.Run(2);
         Assert.Equal(view.CameraMaxRight, camera.position.x, 2);
         view.CameraMaxLeft = 0;
         view.CameraMaxRight = -5;
-        Put(hero, -3);
+        Game.Put(hero, -3);
         Engine.Run(2);
         Assert.Equal(-5f, camera.position.x, 2);
         view.BossActive = true;

@@ -3,11 +3,6 @@ using Xunit;
 
 public class PlayerTests
 {
-    static void Send(GameObject target, params string[] messages)
-    {
-        foreach (var message in messages) { target.SendMessage(message); Engine.Step(); }
-    }
-
     static void Hold(KeyCode key, float seconds)
     {
         Engine.SetKey(key, true);
@@ -239,7 +234,7 @@ public class PlayerTests
         var hero = Game.NewGame();
         Game.Gui().ManaBar.SetActive(true);
         hero.CurrentLife = 2;
-        Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
+        Game.Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(3f, hero.CurrentLife);
         Assert.Equal(10f, hero.CurrentMana);
@@ -248,7 +243,7 @@ public class PlayerTests
         Assert.False(hero.HealSpell.activeSelf);
 
         hero.CurrentLife = 2;
-        Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
+        Game.Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(2f, hero.CurrentLife);
         Assert.Equal(10f, hero.CurrentMana);
@@ -260,20 +255,20 @@ public class PlayerTests
         var hero = Game.NewGame();
         Game.Gui().ManaBar.SetActive(true);
         hero.CurrentMana = 200;
-        Send(hero.gameObject, "Attack", "Jump", "MoveLeft", "MoveRight", "Attack", "Jump");
+        Game.Send(hero.gameObject, "Attack", "Jump", "MoveLeft", "MoveRight", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(140f, hero.CurrentMana);
         Assert.True(hero.HolySpell.activeSelf);
         Engine.Run(1.1f);
         Assert.True(hero.ActiveHoly);
 
-        Send(hero.gameObject, "MoveRight", "Attack", "MoveLeft", "Attack", "Jump");
+        Game.Send(hero.gameObject, "MoveRight", "Attack", "MoveLeft", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(100f, hero.CurrentMana);
         Assert.True(hero.ShieldSpell.activeSelf);
         Engine.Run(0.4f);
 
-        Send(hero.gameObject, "MoveRight", "Attack", "Jump", "Attack", "Jump");
+        Game.Send(hero.gameObject, "MoveRight", "Attack", "Jump", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(80f, hero.CurrentMana);
         Assert.True(hero.isTrailing);
@@ -282,9 +277,9 @@ public class PlayerTests
         Assert.True(Game.Count("KidForm(Clone)") >= 1);
 
         Engine.Run(0.4f);
-        Send(hero.gameObject, "MoveRight", "Attack");
+        Game.Send(hero.gameObject, "MoveRight", "Attack");
         Engine.Run(0.4f);
-        Send(hero.gameObject, "Jump", "Attack", "Jump");
+        Game.Send(hero.gameObject, "Jump", "Attack", "Jump");
         Assert.Equal(80f, hero.CurrentMana);
     }
 

@@ -297,6 +297,23 @@ public static class Scenes
         PlatformsIn(Room("Platforms", 390));
         gui.OrbsActived = new[] { OrbsIn(Room("Orbs", 420)) };
         TriggersIn(Room("Triggers", 450), option);
+        var grounds = Room("GroundMonsters", 480);
+        GroundMonster<MonsterScriptGround>("GroundMonster", grounds, 490);
+        Posts(grounds, 483, 497);
+        var swords = Room("Swords", 510);
+        GroundMonster<SwordEnemyBehavior>("SwordEnemy", swords, 520);
+        Posts(swords, 513, 527);
+        Ghosts(Room("Ghosts", 540), 550);
+        DCGhosts(Room("DCGhosts", 570), 580);
+        var slimes = Room("Slimes", 600, 60);
+        Slime(slimes, "NormalSlime", 610, EnemyDificult.Normal);
+        Slime(slimes, "MediumSlime", 630, EnemyDificult.Medium);
+        Slime(slimes, "HardSlime", 650, EnemyDificult.Hard);
+        Wolves(Room("Wolves", 670), 680);
+        Skulls(Room("Skulls", 700), 710);
+        Tentacles(Room("Tentacles", 730), 740);
+        Balls(Room("Balls", 760), 765);
+        Eagles(Room("Eagles", 790), 800);
         gui.Fases = rooms.ToArray();
     }
 
@@ -419,11 +436,11 @@ public static class Scenes
 
     static readonly List<GameObject> rooms = new List<GameObject>();
 
-    /// <summary>A room, off until the player reaches it: a floor 20 units wide whose top is at y 0.</summary>
-    static GameObject Room(string name, float x)
+    /// <summary>A room, off until the player reaches it: a floor from x whose top is at y 0.</summary>
+    static GameObject Room(string name, float x, float width = 20)
     {
         var room = Obj(name, null, 0, 0, false);
-        Ground("Floor", room, x + 10, -0.25f, 20, 0.5f);
+        Ground("Floor", room, x + width / 2, -0.25f, width, 0.5f);
         rooms.Add(room);
         return room;
     }
@@ -437,15 +454,151 @@ public static class Scenes
     }
 
     /// <summary>An enemy's body: tagged, a trigger box, a rigidbody, a sound source and an animated sprite child.</summary>
-    static GameObject Enemy(string name, GameObject parent, float x, float y, string tag = "Enemy")
+    static GameObject Enemy(string name, GameObject parent, float x, float y, string tag = "Enemy", bool hitbox = false)
     {
         var enemy = Obj(name, parent, x, y);
         enemy.tag = tag;
         Box(enemy, 0.3f, 0.3f, true);
         enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
         enemy.AddComponent<AudioSource>();
+        if (hitbox)
+        {
+            var weapon = Obj("Hitbox", enemy, x - 0.25f, y);
+            weapon.tag = "Enemy";
+            Box(weapon, 0.3f, 0.3f, true).enabled = false;
+        }
         Art("Sprite", enemy, x, y).AddComponent<Animator>();
         return enemy;
+    }
+
+    /// <summary>A post tagged Finish, where patrolling enemies turn.</summary>
+    static void Posts(GameObject room, params float[] xs)
+    {
+        foreach (var x in xs)
+        {
+            var post = Obj("Finish", room, x, 0.5f);
+            post.tag = "Finish";
+            Box(post, 0.2f, 1);
+        }
+    }
+
+    /// <summary>A thrown shot: flies at where the player was and goes after a while.</summary>
+    static GameObject Shot(string name)
+    {
+        var shot = Engine.Prefab(name);
+        shot.tag = "Enemy";
+        shot.AddComponent<SpriteRenderer>();
+        Box(shot, 0.15f, 0.15f, true);
+        shot.AddComponent<Rigidbody2D>().gravityScale = 0;
+        shot.AddComponent<ThrowObject>().Speed = 2;
+        shot.AddComponent<DestroyHimself>().timeToDestroy = 4;
+        return shot;
+    }
+
+    static T GroundMonster<T>(string name, GameObject room, float x) where T : MonsterScriptGround, new()
+    {
+        var monster = Enemy(name, room, x, 0.3f, "Enemy", true).AddComponent<T>();
+        monster.MonsterSounds = Sounds(name + "Sound", 2);
+        monster.MagicFlare = Flare();
+        return monster;
+    }
+
+    static void Ghosts(GameObject room, float x)
+    {
+        var ghost = Enemy("Ghost", room, x, 0.5f);
+        var chase = ghost.AddComponent<GhostBehavior>();
+        chase.MonsterSounds = Sounds("GhostSound", 3);
+        chase.DistanceToSee = 5;
+        chase.GhostShot = Shot("GhostShot");
+        chase.Shot = Obj("ShotPoint", ghost, x - 0.2f, 0.5f);
+        chase.MagicFlare = Flare();
+    }
+
+    static void DCGhosts(GameObject room, float x)
+    {
+        var ghost = Enemy("DCGhost", room, x, 0.5f).AddComponent<DCGhost>();
+        ghost.MonsterSounds = Sounds("DCGhostSound", 3);
+        ghost.DistanceToSee = 3;
+        ghost.MagicFlare = Flare();
+    }
+
+    static void Slime(GameObject room, string name, float x, EnemyDificult level)
+    {
+        var body = Enemy(name, room, x, 0.05f);
+        var box = body.GetComponent<BoxCollider2D>();
+        box.size = new Vector2(0.18f, 0.18f);
+        box.center = new Vector2(0, 0.1f);
+        var slime = body.AddComponent<GosmaBehavior>();
+        slime.CurrentDificult = level;
+        slime.MonsterSounds = Sounds("SlimeSound", 3);
+        slime.Shot = Shot("SlimeShot");
+        slime.MagicFlare = Flare();
+        Posts(room, x - 5, x + 5);
+    }
+
+    static void Wolves(GameObject room, float x)
+    {
+        var wolf = Enemy("Wolf", room, x, 0.3f).AddComponent<WolfBehavior>();
+        wolf.MonsterSounds = Sounds("WolfSound", 5);
+        wolf.DistanceToSee = 3;
+        wolf.MagicFlare = Flare();
+        Posts(room, x - 8, x + 8);
+    }
+
+    static void Skulls(GameObject room, float x)
+    {
+        var body = Enemy("Skull", room, x, 0.5f);
+        var skull = body.AddComponent<SkullBehavior>();
+        skull.Skull = body.transform.GetChild(0).gameObject;
+        skull.Invisibility = true;
+        skull.MonsterSounds = Sounds("SkullSound", 3);
+        skull.MoveSpeed = 1;
+        skull.MovLeftRight = 1;
+        skull.MonsterLife = 1;
+        skull.MagicFlare = Flare();
+        foreach (var wall in new[] { x - 3, x + 3 }) Box(Obj("Wall", room, wall, 1), 0.2f, 2);
+    }
+
+    static void Tentacles(GameObject room, float x)
+    {
+        foreach (var boss in new[] { false, true })
+        {
+            var tentacle = Enemy(boss ? "TimedTentacle" : "Tentacle", room, boss ? x + 6 : x, 0.3f).AddComponent<ShadowTentacles>();
+            tentacle.MonsterSounds = Sounds("TentacleSound", 2);
+            tentacle.DistanceToSee = 2;
+            tentacle.BossTentacle = boss;
+            tentacle.MagicFlare = Flare();
+        }
+    }
+
+    static void Balls(GameObject room, float x)
+    {
+        var ball = Art("BounceBall", room, x, 2).AddComponent<BouceBall>();
+        ball.MoveSpeed = 1;
+        ball.RayDistance = 0.5f;
+        Ground("Ceiling", room, x + 5, 4.25f, 20, 0.5f);
+        Ground("WallLeft", room, x - 3, 2, 0.5f, 4);
+        Ground("WallRight", room, x + 13, 2, 0.5f, 4);
+    }
+
+    static void Eagles(GameObject room, float x)
+    {
+        var eagle = Obj("EagleStatue", room, x, 1);
+        eagle.AddComponent<AudioSource>();
+        Art("Sprite", eagle, x, 1).AddComponent<Animator>();
+        var statue = eagle.AddComponent<EagleStatue>();
+        statue.exploSound = Sound("EagleShot");
+        statue.DirectLeft = true;
+        var fire = Engine.Prefab("EagleFireball");
+        fire.tag = "Enemy";
+        fire.AddComponent<SpriteRenderer>();
+        Box(fire, 0.2f, 0.2f, true);
+        fire.AddComponent<Rigidbody2D>().gravityScale = 0;
+        var flight = fire.AddComponent<EagleFire>();
+        flight.explo = Engine.Prefab("Explosion");
+        flight.explo.AddComponent<DestroyHimself>().timeToDestroy = 0.5f;
+        statue.Explo = fire;
+        Box(Obj("Wall", room, x - 5, 1), 0.2f, 3);
     }
 
     static GameObject FlyingMonster(GameObject parent, float x, float y)

@@ -314,6 +314,11 @@ public static class Scenes
         Tentacles(Room("Tentacles", 730), 740);
         Balls(Room("Balls", 760), 765);
         Eagles(Room("Eagles", 790), 800);
+        CrawlerArena(Room("CrawlerArena", 830), 834);
+        ShadowArena(Room("ShadowArena", 860), 860);
+        HarpyArena(Room("HarpyArena", 890), 890);
+        DragonArena(Room("DragonArena", 920), 920);
+        FinalArena(Room("FinalArena", 950), 950);
         gui.Fases = rooms.ToArray();
     }
 
@@ -456,7 +461,7 @@ public static class Scenes
     /// <summary>An enemy's body: tagged, a trigger box, a rigidbody, a sound source and an animated sprite child.</summary>
     static GameObject Enemy(string name, GameObject parent, float x, float y, string tag = "Enemy", bool hitbox = false)
     {
-        var enemy = Obj(name, parent, x, y);
+        var enemy = parent != null ? Obj(name, parent, x, y) : Engine.Prefab(name);
         enemy.tag = tag;
         Box(enemy, 0.3f, 0.3f, true);
         enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -495,6 +500,7 @@ public static class Scenes
         return shot;
     }
 
+    /// <summary>A ground monster in a room, or as a prefab when the room is null.</summary>
     static T GroundMonster<T>(string name, GameObject room, float x) where T : MonsterScriptGround, new()
     {
         var monster = Enemy(name, room, x, 0.3f, "Enemy", true).AddComponent<T>();
@@ -561,14 +567,175 @@ public static class Scenes
 
     static void Tentacles(GameObject room, float x)
     {
-        foreach (var boss in new[] { false, true })
-        {
-            var tentacle = Enemy(boss ? "TimedTentacle" : "Tentacle", room, boss ? x + 6 : x, 0.3f).AddComponent<ShadowTentacles>();
-            tentacle.MonsterSounds = Sounds("TentacleSound", 2);
-            tentacle.DistanceToSee = 2;
-            tentacle.BossTentacle = boss;
-            tentacle.MagicFlare = Flare();
-        }
+        Tentacle("Tentacle", room, x);
+        Tentacle("TimedTentacle", room, x + 6).BossTentacle = true;
+    }
+
+    /// <summary>A tentacle in a room, or as a prefab when the room is null.</summary>
+    static ShadowTentacles Tentacle(string name, GameObject room, float x)
+    {
+        var tentacle = Enemy(name, room, x, 0.3f).AddComponent<ShadowTentacles>();
+        tentacle.MonsterSounds = Sounds("TentacleSound", 2);
+        tentacle.DistanceToSee = 2;
+        tentacle.MagicFlare = Flare();
+        return tentacle;
+    }
+
+    static GameObject Effect(string name, float seconds)
+    {
+        var effect = Engine.Prefab(name);
+        effect.AddComponent<SpriteRenderer>();
+        effect.AddComponent<DestroyHimself>().timeToDestroy = seconds;
+        return effect;
+    }
+
+    /// <summary>The shell a beaten boss leaves: it shrinks, then drops the item inside.</summary>
+    static GameObject BossItemPrefab(string name, string item)
+    {
+        var shell = Engine.Prefab(name);
+        shell.AddComponent<AudioSource>();
+        Art("Shell", shell);
+        var drop = shell.AddComponent<BossItem>();
+        drop.ItemInside = ItemPrefab(item);
+        drop.AudioEffects = Sounds("BossItemSound", 1);
+        return shell;
+    }
+
+    /// <summary>Pieces that burst apart: each with a rigidbody.</summary>
+    static GameObject Burst(string name)
+    {
+        var burst = Engine.Prefab(name);
+        var pieces = Enumerable.Range(0, 3).Select(i => Art("Piece" + i, burst)).ToArray();
+        foreach (var piece in pieces) piece.AddComponent<Rigidbody2D>().isKinematic = true;
+        burst.AddComponent<StatuaEventoExplo>().Objetos = pieces;
+        return burst;
+    }
+
+    static void CrawlerArena(GameObject room, float x)
+    {
+        var boss = Enemy("CrawlerBoss", room, x + 6, 0.3f, "BossEnemy");
+        Object.Destroy(boss.GetComponent<BoxCollider2D>());
+        boss.AddComponent<PolygonCollider2D>().isTrigger = true;
+        var claw = Obj("Claw", boss, x + 5.5f, 0.3f);
+        claw.tag = "BossWeapon";
+        Box(claw, 0.5f, 0.5f, true);
+        var crawler = boss.AddComponent<CrawlerBoss>();
+        crawler.MonsterLife = 1500;
+        crawler.BossItem = BossItemPrefab("CrawlerItem", "ArmorOfPower");
+        crawler.MagicFlare = Flare();
+        crawler.HolyFlare = Effect("HolyFlare", 0.3f);
+        crawler.MonsterSounds = Sounds("CrawlerSound", 8);
+        crawler.Spawn = FlyingMonster(null, 0, 0);
+        crawler.SpawnPosition = Obj("SpawnPoint", room, x + 8, 1.5f);
+        boss.SetActive(false);
+
+        var trigger = Obj("CrawlerTrigger", room, x, 0.5f);
+        Box(trigger, 0.5f, 1, true);
+        var create = trigger.AddComponent<BossCreate>();
+        create.PlayerVariavelName = "KilledCrawlerBoss";
+        create.BossScriptName = "CrawlerBoss";
+        create.Boss = boss;
+        create.BossPosition = boss.transform.position;
+        create.IntroductionTime = 3;
+        create.WallOne = BossWall("CrawlerWall1", room, x - 2, 1.5f, x - 1);
+        create.WallTwo = BossWall("CrawlerWall2", room, x + 12, 1.5f, x + 11);
+    }
+
+    static void ShadowArena(GameObject room, float x)
+    {
+        var body = Enemy("ShadowBoss", room, x + 10, 0.5f, "Boss");
+        body.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1);
+        var boss = body.AddComponent<ShadowBoss>();
+        boss.MonsterSounds = Sounds("ShadowSound", 5);
+        boss.GameTentacles = Tentacle("BossTentacle", null, 0).gameObject;
+        boss.GameBat = FlyingMonster(null, 0, 0);
+        boss.MagicFlare = Flare();
+        boss.ShadowDead = Effect("ShadowExplosion", 0.3f);
+        boss.BossItem = BossItemPrefab("ShadowItem", "HolySpell");
+        boss.GameTentaclesPosition = Enumerable.Range(0, 14).Select(i => new Vector3(x + 3 + i, 0.3f, 0)).ToArray();
+        BossWall("ShadowWall1", room, x + 1, 1.5f, x + 2);
+        BossWall("ShadowWall2", room, x + 19, 1.5f, x + 18);
+    }
+
+    static void HarpyArena(GameObject room, float x)
+    {
+        var harpy = Enemy("Harpy", null, 0, 0, "BossEnemy");
+        harpy.GetComponentInChildren<Animator>().enabled = false;
+        var boss = harpy.AddComponent<HarpiaBoss>();
+        boss.LeftPosition = new Vector3(x + 5, 2.5f, 0);
+        boss.RightPosition = new Vector3(x + 15, 2.5f, 0);
+        boss.LeftAttack = new Vector3(x + 3, 0.5f, 0);
+        boss.RightAttack = new Vector3(x + 17, 0.5f, 0);
+        boss.PenaShot = Shot("Feather");
+        boss.Shot = Obj("ShotPoint", harpy, 0, -0.2f);
+        boss.Audios = Sounds("HarpySound", 5);
+        boss.MagicFlare = Flare();
+        boss.AnimationPoof = Effect("Poof", 0.3f);
+        boss.PenaPoof = Burst("FeatherBurst");
+        boss.BossItem = BossItemPrefab("HarpyItem", "ShieldSpell");
+
+        var trigger = Obj("HarpyEvent", room, x + 10, 0.5f);
+        Box(trigger, 0.5f, 1, true);
+        trigger.AddComponent<AudioSource>();
+        var harpyEvent = trigger.AddComponent<BossHarpiaEvento>();
+        harpyEvent.Estatua = Art("HarpyStatue", room, x + 10, 1.5f);
+        harpyEvent.Eyes = Art("StatueEyes", room, x + 10, 1.8f);
+        harpyEvent.ExploStone = Burst("StatueBurst");
+        harpyEvent.EstatuaBroken = Blank("StatueBroken");
+        harpyEvent.HarpiaSprites = Blanks("HarpyBlink", 2);
+        harpyEvent.Harpia = harpy;
+        harpyEvent.Pilar1 = Art("Pillar1", room, x + 1, 1.5f);
+        harpyEvent.Pilar2 = Art("Pillar2", room, x + 19, 1.5f);
+        harpyEvent.BrokenSound = Sound("StatueBreak");
+        harpyEvent.EyesSound = Sound("StatueEyes");
+        harpyEvent.HarpiaSound = Sound("HarpyCry");
+        harpyEvent.CameraMain = GameObject.Find("Main Camera");
+    }
+
+    static void DragonArena(GameObject room, float x)
+    {
+        var body = Enemy("Dragon", room, x + 10, 0.2f, "BossEnemy");
+        body.GetComponent<BoxCollider2D>().isTrigger = false;
+        body.AddComponent<DestroyHimself>().timeToDestroy = 2;
+        body.GetComponent<DestroyHimself>().enabled = false;
+        var dragon = body.AddComponent<BossDragon>();
+        dragon.MonsterLife = 60;
+        dragon.MoveLeftMax = x + 4;
+        dragon.MoveRightMax = x + 16;
+        dragon.fireball1 = dragon.fireball2 = dragon.fireball3 = 0.5f;
+        dragon.AudiosBoss = Sounds("DragonSound", 6);
+        dragon.DeadEffect = Art("DeadEffect", body, x + 10, 0.2f, false);
+        var fire = Enemy("DragonFire", null, 0, 0, "BossEnemy");
+        var flame = fire.AddComponent<BossDragonFire>();
+        flame.enabled = false;
+        flame.AxisY = 0.2f;
+        flame.FireScale = new Vector2(0.3f, 0.8f);
+        flame.Explosion = Sound("FireExplosion");
+        dragon.FireBall = fire;
+    }
+
+    static void FinalArena(GameObject room, float x)
+    {
+        var castle = Obj("CastleHighFinalBoss", room, x + 10, 0);
+        Ground("ground", castle, x + 10, -0.1f, 20, 0.2f);
+        var body = Obj("FinalBoss", room, x + 12, 0.6f);
+        body.tag = "Boss";
+        Box(body, 0.6f, 0.6f, true);
+        body.AddComponent<AudioSource>();
+        var boss = body.AddComponent<FinalBossBehavior>();
+        boss.mesh = Art("mesh", body, x + 12, 0.6f);
+        boss.mesh.AddComponent<Animator>();
+        boss.MonsterLife = 3000;
+        boss.BossDialog = Art("BossDialog", room, x + 12, 2, false);
+        boss.BossConversation = Blanks("FinalDialog", 2);
+        boss.BossConversationKorean = Blanks("FinalDialogKorean", 2);
+        boss.Enemies = new[] { FlyingMonster(null, 0, 0), GroundMonster<MonsterScriptGround>("Ghoul", null, 0).gameObject,
+            GroundMonster<SwordEnemyBehavior>("SwordEnemy", null, 0).gameObject };
+        boss.MonsterSounds = Sounds("FinalSound", 3);
+        boss.monsterCreatPosition = new[] { new Vector3(x + 4, 0.5f, 0), new Vector3(x + 18, 0.5f, 0), new Vector3(x + 10, 0.3f, 0) };
+        boss.Explo = Effect("BossExplosion", 0.3f);
+        boss.ShotPosition = Enumerable.Range(0, 4).Select(i => Obj("ShotPosition" + i, room, x + 5 + 4 * i, 3)).ToArray();
+        boss.Shot = Shot("BossShot");
     }
 
     static void Balls(GameObject room, float x)
@@ -601,6 +768,7 @@ public static class Scenes
         Box(Obj("Wall", room, x - 5, 1), 0.2f, 3);
     }
 
+    /// <summary>A flying monster in a room, or as a prefab when the room is null.</summary>
     static GameObject FlyingMonster(GameObject parent, float x, float y)
     {
         var bat = Enemy("Bat", parent, x, y);

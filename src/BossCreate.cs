@@ -49,9 +49,7 @@ public class BossCreate : MonoBehaviour
     {
         if (coll.gameObject.tag == "Player")
         {
-            // Always checks KilledCrawlerBoss, whatever PlayerVariavelName names, so an
-            // already-beaten boss never closes the arena.
-            if (coll.gameObject.GetComponent<CharacterController>().KilledCrawlerBoss)
+            if ((bool)coll.gameObject.GetComponent<CharacterController>().GetType().GetField(PlayerVariavelName).GetValue(coll.gameObject.GetComponent<CharacterController>()))
                 return;
 
             Player.GetComponent<CharacterController>().CancelControl = true;

@@ -277,7 +277,7 @@ public static class Scenes
 
         var start = Obj("StartGame");
         Ground("Floor", start, -11, 0.967669f, 40, 0.5f);
-        SavePointIn(start, -10.5f, 1.517669f, new Vector4(-12.1323f, -9.31f, 1.680435f, 1.680435f));
+        SavePointIn(start, -14, 1.517669f, new Vector4(-12.1323f, -9.31f, 1.680435f, 1.680435f));
         var forest = Obj("Forest", null, 0, 0, false);
         Ground("Floor", forest, 20, -0.5f, 20, 0.5f);
         SavePointIn(forest, 25, 0.05f, new Vector4(12, 28, 0.5f, 0.5f));
@@ -319,6 +319,7 @@ public static class Scenes
         HarpyArena(Room("HarpyArena", 890), 890);
         DragonArena(Room("DragonArena", 920), 920);
         FinalArena(Room("FinalArena", 950), 950);
+        TrollIn(Room("TrollRoom", 980), 990);
         gui.Fases = rooms.ToArray();
     }
 
@@ -712,6 +713,19 @@ public static class Scenes
         flame.FireScale = new Vector2(0.3f, 0.8f);
         flame.Explosion = Sound("FireExplosion");
         dragon.FireBall = fire;
+    }
+
+    static void TrollIn(GameObject room, float x)
+    {
+        var talk = Obj("TrollEvent", room, x, 0.5f);
+        Box(talk, 1, 1, true);
+        var troll = talk.AddComponent<TrollEvent>();
+        troll.Troll = Art("Troll", talk, x + 1, 0.5f);
+        troll.Troll.AddComponent<Animator>();
+        troll.TrollTalk = Art("TrollTalk", talk, x + 1, 1.5f).GetComponent<SpriteRenderer>();
+        troll.AnyaTalk = Art("AnyaTalk", talk, x - 0.5f, 1.5f).GetComponent<SpriteRenderer>();
+        troll.Conversation = Blanks("TrollTalk", 15);
+        troll.ConversationKorean = Blanks("TrollTalkKorean", 15);
     }
 
     static void FinalArena(GameObject room, float x)

@@ -35,6 +35,15 @@ static class Game
         return Player().GetComponent<CharacterController>();
     }
 
+    /// <summary>Runs the steps with LANG set to Korean, as a Korean system would.</summary>
+    public static void InKorean(System.Action steps)
+    {
+        var lang = System.Environment.GetEnvironmentVariable("LANG");
+        System.Environment.SetEnvironmentVariable("LANG", "ko_KR.UTF-8");
+        try { steps(); }
+        finally { System.Environment.SetEnvironmentVariable("LANG", lang); }
+    }
+
     public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
 
     public static GameGUI Gui() { return GameObject.Find("GameOption").GetComponent<GameGUI>(); }

@@ -20,7 +20,7 @@ public class PlacesTests
         hero.CurrentLife = 1;
         hero.CurrentMana = 5;
         Game.Gui().TotalCoin = 12;
-        Walk(KeyCode.D, () => hero.CancelControl);
+        Walk(KeyCode.A, () => hero.CancelControl);
         Assert.True(save.transform.GetChild(0).gameObject.activeSelf);
         Assert.True(save.yes.activeSelf && save.no.activeSelf);
         float x = hero.transform.position.x;
@@ -44,7 +44,7 @@ public class PlacesTests
     {
         var hero = Game.NewGame();
         var save = GameObject.Find("SavePoint").GetComponent<SaveBehavior>();
-        Walk(KeyCode.D, () => hero.CancelControl);
+        Walk(KeyCode.A, () => hero.CancelControl);
         float inside = hero.transform.position.x;
         Engine.Step();
         Scenes.Touch(save.no);
@@ -52,10 +52,10 @@ public class PlacesTests
         Assert.False(save.transform.GetChild(0).gameObject.activeSelf);
         Assert.False(PlayerPrefs.HasKey("HeartCollect0"));
 
-        Game.Put(hero, inside - 0.4f);
+        Game.Put(hero, inside + 0.4f);
         Game.Put(hero, inside);
         Assert.False(hero.CancelControl);
-        Game.Put(hero, inside - 0.8f);
+        Game.Put(hero, inside + 0.8f);
         Game.Put(hero, inside);
         Assert.True(hero.CancelControl);
         Assert.True(save.transform.GetChild(0).gameObject.activeSelf);

@@ -15,6 +15,7 @@ public class PlayerTests
     public void WalkMovesAtMoveSpeedFacingTheWayAndStopsAtWallsAndWhileLocked()
     {
         var hero = Game.NewGame();
+        Game.Put(hero, -20);
         float x = hero.transform.position.x;
         Engine.SetKey(KeyCode.A, true);
         Engine.Run(1);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -42,17 +41,14 @@ public class TitleTests
     public void TitleUnderKoreanShowsTheKoreanNameAndLabels()
     {
         PlayerPrefs.DeleteAll();
-        var lang = Environment.GetEnvironmentVariable("LANG");
-        Environment.SetEnvironmentVariable("LANG", "ko_KR.UTF-8");
-        try
+        Game.InKorean(() =>
         {
             var menu = Buttons();
             Assert.True(menu.KoreanGameName.activeSelf);
             Assert.False(menu.GameName.activeSelf);
             Assert.True(menu.button3.transform.GetChild(0).gameObject.activeSelf);
             Assert.False(menu.button3.transform.GetChild(1).gameObject.activeSelf);
-        }
-        finally { Environment.SetEnvironmentVariable("LANG", lang); }
+        });
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public enum KeyCode { None, Space, A, D, Alpha0 }

@@ -147,8 +147,6 @@ public static class Scenes
         Button("CreditsButton", null, -7, 4, "testecredit", camera);
         menu.GameName = Art("GameName", null, 0, 2);
         menu.KoreanGameName = Art("KoreanGameName", null, 0, 2);
-        menu.Torch1 = Art("Torch1", null, -6, 0);
-        menu.Torch2 = Art("Torch2", null, 6, 0);
         menu.LogoAnimation = Art("LogoAnimation");
         menu.Loading = Labelled(Art("Loading", null, 0, -4.5f), 2);
         menu.Background = Art("Background");
@@ -216,7 +214,6 @@ public static class Scenes
         var gui = option.AddComponent<GameGUI>();
         gui.FoundPlayer = false;
         gui.Player = player;
-        gui.TimeRespawnDead = 1;
         gui.Contador = Obj("Contador").AddComponent<TextMesh>();
         gui.FullHeart = Blank("FullHeart");
         gui.EmptyHeart = Blank("EmptyHeart");
@@ -257,7 +254,6 @@ public static class Scenes
         gui.KeyStone = ItemPrefab("KeyStone");
         gui.StaffOfMana = ItemPrefab("StaffOfMana");
         gui.HealSpell = ItemPrefab("HealSpell");
-        gui.HasteSpell = ItemPrefab("HasteSpell");
         gui.ShieldSpell = ItemPrefab("ShieldSpell");
         gui.HolySpell = ItemPrefab("HolySpell");
         gui.HelmetTrue = ItemPrefab("HelmetOfTrue");
@@ -859,8 +855,7 @@ public static class Scenes
         dialog.PlayerDialogKorean = Blank("PlayerDialogKorean");
         dialog.DialogBoss = Art("DialogBoss", opening, 0.5f, 1, false);
         dialog.PlayerDialog = Art("PlayerDialog", opening, -0.5f, 1, false);
-        dialog.boss = Art("Boss", opening, 1, 0);
-        dialog.AnimMonster = dialog.boss.AddComponent<Animator>();
+        dialog.AnimMonster = Art("Boss", opening, 1, 0).AddComponent<Animator>();
         return opening;
     }
 

@@ -182,7 +182,7 @@ namespace UnityEngine
         {
             int level = pendingLevel;
             pendingLevel = -1;
-            foreach (var g in objects.Where(g => g.transform.parent == null && g.InScene).ToList()) Destroy(g);
+            foreach (var g in objects.Where(g => g.transform.parent == null && g.InScene).ToList()) Object.Destroy(g);
             FlushDestroy();
             objects.Clear();
             coroutines.Clear();
@@ -197,7 +197,5 @@ namespace UnityEngine
             }
             if (pendingLoad != null) { pendingLoad.isDone = true; pendingLoad = null; }
         }
-
-        static void Destroy(Object o) { Object.Destroy(o); }
     }
 }

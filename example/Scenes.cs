@@ -190,7 +190,9 @@ public static class Scenes
 
     static void Game()
     {
-        var camera = MainCamera(new Vector3(-12f, 1.68f, -0.5f));
+        // Built at the origin, so that its children (notices and menus) are laid out around it; it
+        // starts beside the spawn once they are.
+        var camera = MainCamera(new Vector3(0, 0, -0.5f));
         camera.AddComponent<Menu>();
         var input = camera.AddComponent<TouchInputControll>();
         input.touchInputMask = 1 << 5;
@@ -205,11 +207,11 @@ public static class Scenes
         view.CameraAdjustHigh = 0.2f;
         view.GameOver = Art("GameOver", null, 0, 0, false);
         view.CastlePlace = Art("CastlePlace", null, 0, 0, false);
-        view.ButtonPauseAdjust = Button("ButtonPause", null, 0, 0, "PauseGame", option);
-        view.ButtonLeftAdjust = MoveButton("ButtonLeft", true);
-        view.ButtonRightAdjust = MoveButton("ButtonRight", false);
-        view.ButtonAttackAdjust = Button("ButtonAttack", null, 0, 0, "Attack", player, true);
-        view.ButtonJumpAdjust = Button("ButtonJump", null, 0, 0, "Jump", player, true);
+        view.ButtonPauseAdjust = Button("ButtonPause", camera, 7, 4, "PauseGame", option);
+        view.ButtonLeftAdjust = MoveButton("ButtonLeft", camera, -7, true);
+        view.ButtonRightAdjust = MoveButton("ButtonRight", camera, -6, false);
+        view.ButtonAttackAdjust = Button("ButtonAttack", camera, 6, -3.5f, "Attack", player, true);
+        view.ButtonJumpAdjust = Button("ButtonJump", camera, 7, -3.5f, "Jump", player, true);
 
         var gui = option.AddComponent<GameGUI>();
         gui.FoundPlayer = false;
@@ -235,11 +237,11 @@ public static class Scenes
         gui.ItensDesc = Blanks("ItemText", 10);
         gui.ItensDescKorean = Blanks("ItemTextKorean", 10);
 
-        gui.GameMenusOpen = Art("GameMenus", null, 0, 0, false);
+        gui.GameMenusOpen = Art("GameMenus", camera, 0, 0, false);
         Button("ResumeButton", gui.GameMenusOpen, -2, 0, "ResumeGame", option);
         Button("StatusButton", gui.GameMenusOpen, 0, 0, "StatusOpen", option);
         Button("QuitGameButton", gui.GameMenusOpen, 2, 0, "QuitGame", option);
-        gui.StatusChar = Art("StatusChar", null, 0, 0, false);
+        gui.StatusChar = Art("StatusChar", camera, 0, 0, false);
         gui.Slotsmenu = new[] { "Boots_Jump", "ring_str", "holy_Spell", "StaffofMana", "Heal_Spell", "Haste_Spell",
             "ArmorPower", "HelmetTrue", "Amulet of mage", "Shield_spell" }
             .Select((slot, i) => Art(slot, gui.StatusChar, -4 + i, 1)).ToArray();
@@ -269,7 +271,7 @@ public static class Scenes
         gui.ManaADDCollect = new int[4];
         gui.WeaponUPCollect = new int[3];
 
-        ShopAt(5, 1.5f);
+        ShopAt(-8, 1.5f);
 
         var start = Obj("StartGame");
         Ground("Floor", start, -11, 0.967669f, 40, 0.5f);
@@ -310,13 +312,14 @@ public static class Scenes
         Tentacles(Room("Tentacles", 730), 740);
         Balls(Room("Balls", 760), 765);
         Eagles(Room("Eagles", 790), 800);
-        CrawlerArena(Room("CrawlerArena", 830), 834);
+        CrawlerArena(Room("CrawlerArena", -40, 20, -14.57f), -36, -14.57f);
         ShadowArena(Room("ShadowArena", 860), 860);
-        HarpyArena(Room("HarpyArena", 890), 890);
+        HarpyArena(Room("HarpyArena", -58.5f, 20, 3.575f), -58.5f, 3.575f);
         DragonArena(Room("DragonArena", 920), 920);
         FinalArena(Room("FinalArena", 950), 950);
         TrollIn(Room("TrollRoom", 980), 990);
         gui.Fases = rooms.ToArray();
+        camera.transform.position = new Vector3(-12f, 1.68f, -0.5f);
     }
 
     static GameObject BossWall(string name, GameObject parent, float x, float y, float destiny)
@@ -438,11 +441,11 @@ public static class Scenes
 
     static readonly List<GameObject> rooms = new List<GameObject>();
 
-    /// <summary>A room, off until the player reaches it: a floor from x whose top is at y 0.</summary>
-    static GameObject Room(string name, float x, float width = 20)
+    /// <summary>A room, off until the player reaches it: a floor from x whose top is at y.</summary>
+    static GameObject Room(string name, float x, float width = 20, float y = 0)
     {
         var room = Obj(name, null, 0, 0, false);
-        Ground("Floor", room, x + width / 2, -0.25f, width, 0.5f);
+        Ground("Floor", room, x + width / 2, y - 0.25f, width, 0.5f);
         rooms.Add(room);
         return room;
     }
@@ -552,7 +555,7 @@ public static class Scenes
     {
         var body = Enemy("Skull", room, x, 0.5f);
         var skull = body.AddComponent<SkullBehavior>();
-        skull.Skull = body.transform.GetChild(0).gameObject;
+        skull.Skull = Art("SkullSprite", body.transform.GetChild(0).gameObject, x, 0.5f);
         skull.Invisibility = true;
         skull.MonsterSounds = Sounds("SkullSound", 3);
         skull.MoveSpeed = 1;
@@ -608,12 +611,12 @@ public static class Scenes
         return burst;
     }
 
-    static void CrawlerArena(GameObject room, float x)
+    static void CrawlerArena(GameObject room, float x, float y)
     {
-        var boss = Enemy("CrawlerBoss", room, x + 6, 0.3f, "BossEnemy");
+        var boss = Enemy("CrawlerBoss", room, x + 6, y + 0.3f, "BossEnemy");
         Object.Destroy(boss.GetComponent<BoxCollider2D>());
         boss.AddComponent<PolygonCollider2D>().isTrigger = true;
-        var claw = Obj("Claw", boss, x + 5.5f, 0.3f);
+        var claw = Obj("Claw", boss, x + 5.5f, y + 0.3f);
         claw.tag = "BossWeapon";
         Box(claw, 0.5f, 0.5f, true);
         var crawler = boss.AddComponent<CrawlerBoss>();
@@ -623,10 +626,10 @@ public static class Scenes
         crawler.HolyFlare = Effect("HolyFlare", 0.3f);
         crawler.MonsterSounds = Sounds("CrawlerSound", 8);
         crawler.Spawn = FlyingMonster(null, 0, 0);
-        crawler.SpawnPosition = Obj("SpawnPoint", room, x + 8, 1.5f);
+        crawler.SpawnPosition = Obj("SpawnPoint", room, x + 8, y + 1.5f);
         boss.SetActive(false);
 
-        var trigger = Obj("CrawlerTrigger", room, x, 0.5f);
+        var trigger = Obj("CrawlerTrigger", room, x, y + 0.5f);
         Box(trigger, 0.5f, 1, true);
         var create = trigger.AddComponent<BossCreate>();
         create.PlayerVariavelName = "KilledCrawlerBoss";
@@ -634,8 +637,8 @@ public static class Scenes
         create.Boss = boss;
         create.BossPosition = boss.transform.position;
         create.IntroductionTime = 3;
-        create.WallOne = BossWall("CrawlerWall1", room, x - 2, 1.5f, x - 1);
-        create.WallTwo = BossWall("CrawlerWall2", room, x + 12, 1.5f, x + 11);
+        create.WallOne = BossWall("CrawlerWall1", room, x - 2, y + 1.5f, x - 1);
+        create.WallTwo = BossWall("CrawlerWall2", room, x + 12, y + 1.5f, x + 11);
     }
 
     static void ShadowArena(GameObject room, float x)
@@ -649,20 +652,21 @@ public static class Scenes
         boss.MagicFlare = Flare();
         boss.ShadowDead = Effect("ShadowExplosion", 0.3f);
         boss.BossItem = BossItemPrefab("ShadowItem", "HolySpell");
+        boss.DestroyTime = 2;
         boss.GameTentaclesPosition = Enumerable.Range(0, 14).Select(i => new Vector3(x + 3 + i, 0.3f, 0)).ToArray();
-        BossWall("ShadowWall1", room, x + 1, 1.5f, x + 2);
-        BossWall("ShadowWall2", room, x + 19, 1.5f, x + 18);
+        BossWall("ShadowWall1", room, x + 1, 1.5f, x);
+        BossWall("ShadowWall2", room, x + 19, 1.5f, x + 20);
     }
 
-    static void HarpyArena(GameObject room, float x)
+    static void HarpyArena(GameObject room, float x, float y)
     {
         var harpy = Enemy("Harpy", null, 0, 0, "BossEnemy");
         harpy.GetComponentInChildren<Animator>().enabled = false;
         var boss = harpy.AddComponent<HarpiaBoss>();
-        boss.LeftPosition = new Vector3(x + 5, 2.5f, 0);
-        boss.RightPosition = new Vector3(x + 15, 2.5f, 0);
-        boss.LeftAttack = new Vector3(x + 3, 0.5f, 0);
-        boss.RightAttack = new Vector3(x + 17, 0.5f, 0);
+        boss.LeftPosition = new Vector3(x + 5, y + 2.5f, 0);
+        boss.RightPosition = new Vector3(x + 15, y + 2.5f, 0);
+        boss.LeftAttack = new Vector3(x + 3, y + 0.5f, 0);
+        boss.RightAttack = new Vector3(x + 17, y + 0.5f, 0);
         boss.PenaShot = Shot("Feather");
         boss.Shot = Obj("ShotPoint", harpy, 0, -0.2f);
         boss.Audios = Sounds("HarpySound", 5);
@@ -671,18 +675,18 @@ public static class Scenes
         boss.PenaPoof = Burst("FeatherBurst");
         boss.BossItem = BossItemPrefab("HarpyItem", "ShieldSpell");
 
-        var trigger = Obj("HarpyEvent", room, x + 10, 0.5f);
+        var trigger = Obj("HarpyEvent", room, x + 10, y + 0.5f);
         Box(trigger, 0.5f, 1, true);
         trigger.AddComponent<AudioSource>();
         var harpyEvent = trigger.AddComponent<BossHarpiaEvento>();
-        harpyEvent.Estatua = Art("HarpyStatue", room, x + 10, 1.5f);
-        harpyEvent.Eyes = Art("StatueEyes", room, x + 10, 1.8f);
+        harpyEvent.Estatua = Art("HarpyStatue", room, x + 10, y + 1.5f);
+        harpyEvent.Eyes = Art("StatueEyes", room, x + 10, y + 1.8f);
         harpyEvent.ExploStone = Burst("StatueBurst");
         harpyEvent.EstatuaBroken = Blank("StatueBroken");
         harpyEvent.HarpiaSprites = Blanks("HarpyBlink", 2);
         harpyEvent.Harpia = harpy;
-        harpyEvent.Pilar1 = Art("Pillar1", room, x + 1, 1.5f);
-        harpyEvent.Pilar2 = Art("Pillar2", room, x + 19, 1.5f);
+        harpyEvent.Pilar1 = Art("Pillar1", room, x + 2, y + 1.5f);
+        harpyEvent.Pilar2 = Art("Pillar2", room, x + 18, y + 1.5f);
         harpyEvent.BrokenSound = Sound("StatueBreak");
         harpyEvent.EyesSound = Sound("StatueEyes");
         harpyEvent.HarpiaSound = Sound("HarpyCry");
@@ -788,9 +792,9 @@ public static class Scenes
         return bat;
     }
 
-    static GameObject MoveButton(string name, bool left)
+    static GameObject MoveButton(string name, GameObject parent, float x, bool left)
     {
-        var g = Art(name);
+        var g = Art(name, parent, x, -3.5f);
         g.layer = 5;
         g.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1);
         var move = g.AddComponent<ButtonMove>();
@@ -864,13 +868,13 @@ public static class Scenes
         var point = Obj("SavePoint", room, x, y);
         Box(point, 0.5f, 1, true);
         point.AddComponent<AudioSource>();
-        Art("SaveText", point, x, y + 1, false);
+        var text = Art("SaveText", point, x, y + 1, false);
         var save = point.AddComponent<SaveBehavior>();
         save.Savings = Blanks("Saving", 2);
         save.KoreanSavings = Blanks("SavingKorean", 2);
         save.KoreanYesNo = Blanks("YesNoKorean", 2);
-        save.yes = Button("SaveYes", point, x - 0.5f, y + 0.5f, "ButtonYes", point, false, false);
-        save.no = Button("SaveNo", point, x + 0.5f, y + 0.5f, "ButtonNo", point, false, false);
+        save.yes = Button("SaveYes", text, x - 0.5f, y + 0.5f, "ButtonYes", point, false, false);
+        save.no = Button("SaveNo", text, x + 0.5f, y + 0.5f, "ButtonNo", point, false, false);
         save.Particulas = Art("Particles", point, x, y, false);
         save.SaveButton = Sound("Save");
         save.SoundButtons = Sound("SaveButtons");

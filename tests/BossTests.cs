@@ -14,13 +14,13 @@ public class BossTests
     {
         var hero = Game.NewGame();
         hero.CurrentLife = 50;
-        Game.Room("CrawlerArena", 832, 0.3f);
+        Game.Room("CrawlerArena", -38, -14.27f);
         var boss = GameObject.Find("CrawlerBoss(Clone)");
         var crawler = boss.GetComponent<CrawlerBoss>();
         var create = GameObject.Find("CrawlerTrigger").GetComponent<BossCreate>();
         var walls = new[] { create.WallOne, create.WallTwo };
         var starts = walls.Select(w => w.transform.position.x).ToArray();
-        Game.Put(hero, 834);
+        Game.Put(hero, -36);
         Assert.True(hero.CancelControl);
         Assert.True(walls.All(w => w.GetComponent<WallBoss>().Active));
         Engine.Run(1.85f);
@@ -60,7 +60,15 @@ public class BossTests
         Assert.True(Game.Count("CrawlerItem(Clone)") >= 1);
         Engine.Run(3.2f);
         Assert.Equal(starts, walls.Select(w => (float)System.Math.Round(w.transform.position.x, 1)));
-        Assert.True(Game.Count("ArmorOfPower(Clone)") >= 1);
+        WalkTo(hero, GameObject.Find("CrawlerItem(Clone)"), () => hero.ArmorPower);
+    }
+
+    /// <summary>The player walks to where a beaten boss's shell dropped its item until he has it.</summary>
+    static void WalkTo(CharacterController hero, GameObject shell, System.Func<bool> taken)
+    {
+        Assert.False(taken());
+        Game.Walk(shell.transform.position.x < hero.transform.position.x ? KeyCode.A : KeyCode.D, taken);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -68,10 +76,10 @@ public class BossTests
     {
         var hero = Game.NewGame();
         hero.KilledCrawlerBoss = true;
-        Game.Room("CrawlerArena", 832, 0.3f);
+        Game.Room("CrawlerArena", -38, -14.27f);
         var create = GameObject.Find("CrawlerTrigger").GetComponent<BossCreate>();
         Assert.Null(GameObject.Find("CrawlerBoss(Clone)"));
-        Game.Put(hero, 834);
+        Game.Put(hero, -36);
         Assert.False(hero.CancelControl);
         Assert.False(create.WallOne.GetComponent<WallBoss>().Active);
 
@@ -79,9 +87,9 @@ public class BossTests
         hero.KilledCrawlerBoss = true;
         create = Game.Gui().Fases.First(f => f.name == "CrawlerArena").GetComponentInChildren<BossCreate>();
         create.PlayerVariavelName = "KilledShadowBoss";
-        Game.Room("CrawlerArena", 832, 0.3f);
+        Game.Room("CrawlerArena", -38, -14.27f);
         Assert.NotNull(GameObject.Find("CrawlerBoss(Clone)"));
-        Game.Put(hero, 834);
+        Game.Put(hero, -36);
         Assert.True(hero.CancelControl);
         Assert.True(create.WallOne.GetComponent<WallBoss>().Active);
         Engine.Run(3.2f);
@@ -98,17 +106,16 @@ public class BossTests
     {
         var hero = Game.NewGame();
         hero.CurrentLife = 50;
-        Random.seed = 7;
+        Random.seed = 2;
         Game.Room("ShadowArena", 869.45f, 0.3f);
         var body = GameObject.Find("ShadowBoss");
         var boss = body.GetComponent<ShadowBoss>();
+        var walls = new[] { GameObject.Find("ShadowWall1"), GameObject.Find("ShadowWall2") };
         boss.AnimMonster.Play("Idle");
         Engine.Run(4.9f);
-        Assert.False(boss.ActiveFirstEvent || boss.ActiveSecondEvent || boss.ActiveThirdEvent || boss.ActiveFourEvent);
+        Assert.Equal(0, Game.Count("BossTentacle(Clone)"));
         Engine.Run(0.2f);
-        Assert.True(boss.ActiveSecondEvent);
-        Engine.Run(1);
-        Assert.Equal(2, Game.Count("BossTentacle(Clone)"));
+        Assert.Equal(12, Game.Count("BossTentacle(Clone)"));
 
         boss.AnimMonster.Play("Down");
         Engine.Run(2f / 60);
@@ -120,11 +127,14 @@ public class BossTests
         Assert.True(boss.AnimMonster.GetBool("Dead"));
         Engine.Run(0.5f);
         Assert.True(Game.Count("ShadowExplosion(Clone)") >= 2);
+        Assert.True(Scenes.RunUntil(() => GameObject.Find("ShadowBoss") == null, 3));
         Assert.Empty(GameObject.FindGameObjectsWithTag("BossEnemy"));
-        Assert.True(GameObject.Find("ShadowWall1").GetComponent<WallBoss>().Active);
+        Assert.True(walls[0].GetComponent<WallBoss>().Active);
         Assert.True(hero.KilledShadowBoss);
         Assert.Equal(1, Game.Count("ShadowItem(Clone)"));
-        Assert.Null(GameObject.Find("ShadowBoss"));
+        Engine.Run(3.2f);
+        Assert.Equal(new[] { 860f, 880f }, walls.Select(w => (float)System.Math.Round(w.transform.position.x, 1)));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -133,11 +143,11 @@ public class BossTests
         var hero = Game.NewGame();
         hero.CurrentLife = 50;
         Random.seed = 7;
-        Game.Room("HarpyArena", 898, 0.3f);
+        Game.Room("HarpyArena", -50.5f, 3.875f);
         var harpyEvent = GameObject.Find("HarpyEvent").GetComponent<BossHarpiaEvento>();
         var view = Camera.main.GetComponent<CameraBehavior>();
         Assert.False(harpyEvent.Pilar1.activeSelf);
-        Game.Put(hero, 899.7f);
+        Game.Put(hero, -48.8f);
         Assert.True(hero.CancelControl);
         Assert.True(harpyEvent.Pilar1.activeSelf);
         Assert.Equal(-48.52905f, view.CameraMaxLeft);
@@ -168,10 +178,12 @@ public class BossTests
         Engine.Run(1.1f);
         Assert.Equal(1, Game.Count("HarpyItem(Clone)"));
         Assert.True(harpyEvent.Pilar1.activeSelf);
+        Game.Walk(KeyCode.A, () => hero.transform.position.x < -50);
         Engine.Run(3);
         Assert.Null(GameObject.Find("Harpy(Clone)"));
         Assert.False(harpyEvent.Pilar1.activeSelf);
         Assert.Equal(-66.87563f, view.CameraMaxLeft);
+        WalkTo(hero, GameObject.Find("HarpyItem(Clone)"), () => hero.KnowShieldSpell);
     }
 
     /// <summary>A thrown weapon: a collider tagged Weapon at the target.</summary>

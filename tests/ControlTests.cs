@@ -11,16 +11,16 @@ public class ControlTests
         foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary, TouchPhase.Ended, TouchPhase.Canceled })
         {
             float x = hero.transform.position.x;
-            Scenes.Touch(right, phase);
+            Game.Tap(right, phase);
             Assert.Equal(x + hero.MoveSpeed / 60, hero.transform.position.x, 4);
             Assert.Equal(1f, hero.transform.localScale.x);
         }
         float before = hero.transform.position.x;
-        Scenes.Touch(GameObject.Find("GameOption"));
+        Game.Tap(hero.gameObject);
         Assert.Equal(before, hero.transform.position.x);
 
         right.GetComponent<ButtonMove>().MoveLeft = true;
-        Scenes.Touch(right);
+        Game.Tap(right);
         Assert.True(hero.transform.position.x < before);
         Assert.Equal(-1f, hero.transform.localScale.x);
     }
@@ -29,12 +29,12 @@ public class ControlTests
     public void PressButtonsSendTheirMessageToThePlayerOrTheGameOption()
     {
         var hero = Game.NewGame();
-        Scenes.Touch(GameObject.Find("ButtonJump"));
+        Game.Tap(GameObject.Find("ButtonJump"));
         Assert.True(hero.animatorPlayer.GetBool("Jump"));
         Assert.True(hero.rigidbody2D.velocity.y > 0);
-        Scenes.Touch(GameObject.Find("ButtonAttack"));
+        Game.Tap(GameObject.Find("ButtonAttack"));
         Assert.True(hero.animatorPlayer.GetBool("Attack"));
-        Scenes.Touch(GameObject.Find("ButtonPause"));
+        Game.Tap(GameObject.Find("ButtonPause"));
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Game.Gui().GameMenusOpen.activeSelf);
     }
@@ -46,7 +46,7 @@ public class ControlTests
         Scenes.Play(1);
         var jump = GameObject.Find("ButtonJump");
         Assert.Null(jump.GetComponent<ButtonControll>().target);
-        Scenes.Touch(jump);
+        Game.Tap(jump);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -205,10 +205,10 @@ public class EnemyTests
         var body = GameObject.Find("Skull");
         var skull = body.GetComponent<SkullBehavior>();
         Engine.Step();
-        Assert.False(skull.Skull.activeSelf);
+        Assert.False(skull.Skull.activeInHierarchy);
         hero.AllSee = true;
         Engine.Step();
-        Assert.True(skull.Skull.activeSelf);
+        Assert.True(skull.Skull.activeInHierarchy);
         Assert.True(body.GetComponent<Rigidbody2D>().velocity.y > 0);
         Engine.Run(0.5f);
         Assert.Equal(709.5f, body.transform.position.x, 1);
@@ -225,6 +225,7 @@ public class EnemyTests
         Assert.True(skull.Skull == null);
         Engine.Run(0.6f);
         Assert.Null(GameObject.Find("Skull"));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

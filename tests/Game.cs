@@ -44,6 +44,24 @@ static class Game
         finally { System.Environment.SetEnvironmentVariable("LANG", lang); }
     }
 
+    /// <summary>A finger on the object, which must show on the main camera's screen.</summary>
+    public static void Tap(GameObject target, TouchPhase phase = TouchPhase.Began)
+    {
+        var point = Scenes.ScreenPoint(target);
+        Assert.InRange(point.x, 0, Screen.width);
+        Assert.InRange(point.y, 0, Screen.height);
+        Scenes.Touch(target, phase);
+    }
+
+    /// <summary>Holds a key until the condition holds (3 s at the most), then lets it go.</summary>
+    public static void Walk(KeyCode key, System.Func<bool> until)
+    {
+        Engine.SetKey(key, true);
+        Assert.True(Scenes.RunUntil(until, 3));
+        Engine.SetKey(key, false);
+        Engine.Step();
+    }
+
     public static GameObject Player() { return GameObject.FindGameObjectWithTag("Player"); }
 
     public static GameGUI Gui() { return GameObject.Find("GameOption").GetComponent<GameGUI>(); }

@@ -50,7 +50,7 @@ public class HudTests
         var hero = Game.NewGame();
         var gui = Game.Gui();
         var pause = GameObject.Find("ButtonPause");
-        Scenes.Touch(pause);
+        Game.Tap(pause);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(gui.GameMenusOpen.activeSelf);
         Engine.Step();
@@ -60,7 +60,7 @@ public class HudTests
         hero.SendMessage("MoveRight");
         Assert.Equal(x, hero.transform.position.x);
 
-        Scenes.Touch(GameObject.Find("ResumeButton"));
+        Game.Tap(GameObject.Find("ResumeButton"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(gui.GameMenusOpen.activeSelf);
         Engine.Step();
@@ -72,7 +72,10 @@ public class HudTests
         Assert.False(gui.GameMenusOpen.activeSelf);
         gui.SendMessage("ResumeGame");
         Assert.False(gui.StatusChar.activeSelf);
-        gui.SendMessage("QuitGame");
+        Engine.Step();
+        Game.Tap(pause);
+        Engine.Step();
+        Game.Tap(GameObject.Find("QuitGameButton"));
         Assert.True(Engine.QuitRequested);
     }
 
@@ -83,9 +86,9 @@ public class HudTests
         var gui = Game.Gui();
         hero.DoubleJump = true;
         hero.KnowShieldSpell = true;
-        Scenes.Touch(GameObject.Find("ButtonPause"));
+        Game.Tap(GameObject.Find("ButtonPause"));
         Engine.Step();
-        Scenes.Touch(GameObject.Find("StatusButton"));
+        Game.Tap(GameObject.Find("StatusButton"));
         Assert.True(gui.StatusChar.activeSelf);
         Assert.False(gui.GameMenusOpen.activeSelf);
         Assert.Equal(new[] { true, false, false, false, false, false, false, false, false, true },
@@ -93,13 +96,13 @@ public class HudTests
 
         Engine.Step();
         gui.LastButtonName = "ring_str";
-        Scenes.Touch(GameObject.Find("ShowDescriptionButton"));
+        Game.Tap(GameObject.Find("ShowDescriptionButton"));
         Assert.True(gui.ItensDescObj.activeSelf);
         Assert.Same(gui.ItensDesc[1], Shown(gui.ItensDescObj));
         gui.LastButtonName = "Unknown";
         gui.SendMessage("CallItensDesc");
         Assert.Same(gui.ItensDesc[1], Shown(gui.ItensDescObj));
-        Scenes.Touch(GameObject.Find("CloseDescriptionButton"));
+        Game.Tap(GameObject.Find("CloseDescriptionButton"));
         Assert.False(gui.ItensDescObj.activeSelf);
         gui.SendMessage("MenuMask");
         Assert.True(gui.ButtonMenuMask);

@@ -4,14 +4,6 @@ using Xunit;
 
 public class PlacesTests
 {
-    static void Walk(KeyCode key, System.Func<bool> until)
-    {
-        Engine.SetKey(key, true);
-        Assert.True(Scenes.RunUntil(until, 3));
-        Engine.SetKey(key, false);
-        Engine.Step();
-    }
-
     [Fact]
     public void SavePointAsksAndYesRefillsAndSavesTheRoomAndPlace()
     {
@@ -20,12 +12,12 @@ public class PlacesTests
         hero.CurrentLife = 1;
         hero.CurrentMana = 5;
         Game.Gui().TotalCoin = 12;
-        Walk(KeyCode.A, () => hero.CancelControl);
+        Game.Walk(KeyCode.A, () => hero.CancelControl);
         Assert.True(save.transform.GetChild(0).gameObject.activeSelf);
         Assert.True(save.yes.activeSelf && save.no.activeSelf);
         float x = hero.transform.position.x;
         Engine.Step();
-        Scenes.Touch(save.yes);
+        Game.Tap(save.yes);
         Assert.Equal(3f, hero.CurrentLife);
         Assert.Equal(40f, hero.CurrentMana);
         Assert.Equal("StartGame", PlayerPrefs.GetString("LocalMap"));
@@ -44,12 +36,13 @@ public class PlacesTests
     {
         var hero = Game.NewGame();
         var save = GameObject.Find("SavePoint").GetComponent<SaveBehavior>();
-        Walk(KeyCode.A, () => hero.CancelControl);
+        Game.Walk(KeyCode.A, () => hero.CancelControl);
         float inside = hero.transform.position.x;
         Engine.Step();
-        Scenes.Touch(save.no);
+        Game.Tap(save.no);
         Assert.False(hero.CancelControl);
         Assert.False(save.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(save.yes.activeInHierarchy || save.no.activeInHierarchy);
         Assert.False(PlayerPrefs.HasKey("HeartCollect0"));
 
         Game.Put(hero, inside + 0.4f);
@@ -64,10 +57,8 @@ public class PlacesTests
     static Shopping EnterShop(CharacterController hero)
     {
         var shop = GameObject.Find("Shopping").GetComponent<Shopping>();
-        hero.transform.position = new Vector3(1, 1.5f, 0);
-        Engine.Run(0.1f);
-        hero.transform.position = new Vector3(4.7f, 1.5f, 0);
-        Engine.Step();
+        Game.Put(hero, shop.transform.position.x + 2.5f);
+        Game.Walk(KeyCode.A, () => hero.CancelControl);
         return shop;
     }
 
@@ -88,18 +79,18 @@ public class PlacesTests
         Assert.True(shop.ButtonYes.activeSelf);
         Assert.True(gui.SaraConversation);
 
-        Scenes.Touch(shop.ButtonYes);
+        Game.Tap(shop.ButtonYes);
         Assert.True(shop.MenuItens.activeSelf);
-        Scenes.Touch(shop.Heartbutton);
+        Game.Tap(shop.Heartbutton);
         Assert.Equal(0f, gui.TotalCoin);
         Assert.Equal(4f, hero.PlayerLife);
         Assert.Equal(4f, hero.CurrentLife);
         Engine.Step();
         Assert.Equal(Color.gray, shop.Heartbutton.GetComponent<SpriteRenderer>().color);
         gui.TotalCoin = 100;
-        Scenes.Touch(shop.Heartbutton);
+        Game.Tap(shop.Heartbutton);
         Assert.Equal(100f, gui.TotalCoin);
-        Scenes.Touch(GameObject.Find("CloseShopButton"));
+        Game.Tap(GameObject.Find("CloseShopButton"));
         Assert.False(shop.MenuItens.activeSelf);
         Assert.False(hero.CancelControl);
     }
@@ -114,25 +105,25 @@ public class PlacesTests
         Assert.Same(shop.Mensagens[2], shop.MensagensObj.GetComponent<SpriteRenderer>().sprite);
         Assert.True(shop.ButtonNo.activeSelf);
         Engine.Step();
-        Scenes.Touch(shop.ButtonNo);
+        Game.Tap(shop.ButtonNo);
         Assert.False(hero.CancelControl);
 
         EnterShop(hero);
         Engine.Step();
-        Scenes.Touch(shop.ButtonYes);
+        Game.Tap(shop.ButtonYes);
         gui.TotalCoin = 250;
-        Scenes.Touch(shop.WeaponButton);
+        Game.Tap(shop.WeaponButton);
         Assert.Equal(250f, gui.TotalCoin);
         Assert.Equal(1, gui.WeaponLevel);
         Assert.Equal(1, Game.Count("NoMoney(Clone)"));
         Engine.Run(3.1f);
         Assert.Equal(0, Game.Count("NoMoney(Clone)"));
 
-        Scenes.Touch(shop.HasteButton);
+        Game.Tap(shop.HasteButton);
         Assert.Equal(150f, gui.TotalCoin);
         Assert.True(hero.KnowHasteSpell);
         Assert.Equal(0, shop.HasteAmount);
-        Scenes.Touch(shop.HasteButton);
+        Game.Tap(shop.HasteButton);
         Assert.Equal(150f, gui.TotalCoin);
     }
 
@@ -159,14 +150,14 @@ public class PlacesTests
         Game.Put(hero, -5.3f);
         Assert.Same(portal.mensagensSprite[2], portal.TextSprite.GetComponent<SpriteRenderer>().sprite);
         Engine.Step();
-        Scenes.Touch(portal.noButton);
+        Game.Tap(portal.noButton);
         Assert.False(portal.TextSprite.activeSelf);
         Assert.False(hero.CancelControl);
 
         Game.Put(hero, -7);
         Game.Put(hero, -5.3f);
         Engine.Step();
-        Scenes.Touch(portal.yesButton);
+        Game.Tap(portal.yesButton);
         Engine.Run(4.5f);
         Assert.False(hero.KidForm.activeSelf);
         Assert.Equal(-5.3f, hero.transform.position.x, 3);

@@ -56,7 +56,7 @@ public class TitleTests
     {
         PlayerPrefs.DeleteAll();
         var menu = Buttons();
-        Scenes.Touch(menu.button3);
+        Game.Tap(menu.button3);
         Assert.False(menu.button1.activeSelf);
         Assert.False(menu.GameName.activeSelf);
         Assert.Equal(-12.36796f, PlayerPrefs.GetFloat("LocalX"));
@@ -82,7 +82,7 @@ public class TitleTests
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetFloat("LocalX", 3);
         PlayerPrefs.SetFloat("Hearts", 7);
-        Scenes.Touch(Buttons().button3);
+        Game.Tap(Buttons().button3);
         Assert.Equal(3f, PlayerPrefs.GetFloat("LocalX"));
         Assert.Equal(7f, PlayerPrefs.GetFloat("Hearts"));
         Assert.False(PlayerPrefs.HasKey("Mana"));
@@ -94,20 +94,20 @@ public class TitleTests
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetFloat("LocalX", 3);
         var menu = Buttons();
-        Scenes.Touch(menu.button1);
+        Game.Tap(menu.button1);
         Assert.True(menu.EraseData.activeSelf);
         Assert.False(menu.button3.activeSelf);
         Assert.Equal(Color.blue, menu.button1.transform.GetChild(1).GetComponent<SpriteRenderer>().color);
         Engine.Run(0.5f);
         Assert.Equal(Color.white, menu.button1.transform.GetChild(1).GetComponent<SpriteRenderer>().color);
-        Scenes.Touch(GameObject.Find("CancelButton"));
+        Game.Tap(GameObject.Find("CancelButton"));
         Assert.False(menu.EraseData.activeSelf);
         Assert.True(menu.button3.activeSelf);
         Assert.Equal(3f, PlayerPrefs.GetFloat("LocalX"));
 
-        Scenes.Touch(menu.button1);
+        Game.Tap(menu.button1);
         Engine.Step();
-        Scenes.Touch(GameObject.Find("ConfirmResetButton"));
+        Game.Tap(GameObject.Find("ConfirmResetButton"));
         Assert.False(menu.EraseData.activeSelf);
         Assert.True(menu.button1.activeSelf);
         Assert.False(PlayerPrefs.HasKey("LocalX"));
@@ -117,10 +117,10 @@ public class TitleTests
     public void QuitButtonQuitsAndTheCreditsShortcutLoadsLevelTwo()
     {
         PlayerPrefs.DeleteAll();
-        Scenes.Touch(Buttons().button2);
+        Game.Tap(Buttons().button2);
         Assert.True(Engine.QuitRequested);
         Assert.Equal(Color.blue, Menu().button2.transform.GetChild(0).GetComponent<SpriteRenderer>().color);
-        Scenes.Touch(GameObject.Find("CreditsButton"));
+        Game.Tap(GameObject.Find("CreditsButton"));
         Assert.Equal(2, Application.loadedLevel);
         Assert.NotNull(GameObject.Find("EndGame"));
     }

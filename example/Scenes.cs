@@ -244,9 +244,8 @@ public static class Scenes
         gui.StatusChar = Art("StatusChar", camera, 0, 0, false);
         gui.Slotsmenu = new[] { "Boots_Jump", "ring_str", "holy_Spell", "StaffofMana", "Heal_Spell", "Haste_Spell",
             "ArmorPower", "HelmetTrue", "Amulet of mage", "Shield_spell" }
-            .Select((slot, i) => Art(slot, gui.StatusChar, -4 + i, 1)).ToArray();
+            .Select((slot, i) => Button(slot, gui.StatusChar, -4 + i, 1, "CallItensDesc", option)).ToArray();
         gui.ItensDescObj = Art("ItemDescription", gui.StatusChar, 0, -1, false);
-        Button("ShowDescriptionButton", gui.StatusChar, -2, -3, "CallItensDesc", option);
         Button("CloseDescriptionButton", gui.StatusChar, 0, -3, "CloseItensDesc", option);
         Button("CloseStatusButton", gui.StatusChar, 2, -3, "ResumeGame", option);
 

@@ -178,7 +178,6 @@ public class BossDragon : MonoBehaviour
 			return;
 		if (coll.gameObject.tag == "Weapon")
 		{
-			Destroy(coll.gameObject);
 			MonsterLife-=5;
 			if (MonsterLife > 0)
 				audio.PlayOneShot(AudiosBoss[0]);

@@ -22,10 +22,10 @@ public class ButtonControll : MonoBehaviour
         if (target == null) {
             return;
         }
-        // Only recognition sends; missing receivers are ignored.
+        // Only recognition sends, with this button's name; missing receivers are ignored.
         if (e.State == TouchScript.Gestures.Gesture.GestureState.Recognized)
         {
-            target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            target.SendMessage(message, gameObject.name, SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -729,11 +729,13 @@ public class GameGUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// LastButtonName must equal one of these exact names, including case and spaces; any other
-    /// name leaves the previous description sprite and still shows the panel.
+    /// The touched slot's name becomes LastButtonName. It must equal one of these exact names,
+    /// including case and spaces; any other name leaves the previous description sprite and still
+    /// shows the panel.
     /// </summary>
-    void CallItensDesc()
+    void CallItensDesc(string buttonName)
     {
+        LastButtonName = buttonName;
         if(LastButtonName == "Boots_Jump")
         {
             ItensDescObj.GetComponent<SpriteRenderer>().sprite = ItensDesc[0];

@@ -186,13 +186,13 @@ public class BossTests
         WalkTo(hero, GameObject.Find("HarpyItem(Clone)"), () => hero.KnowShieldSpell);
     }
 
-    /// <summary>A thrown weapon: a collider tagged Weapon at the target.</summary>
-    static void Throw(GameObject target)
+    /// <summary>The player stands in front of the dragon, turns to it and strikes with his sword.</summary>
+    static void Slash(CharacterController hero, GameObject dragon)
     {
-        var spear = new GameObject("Spear") { tag = "Weapon" };
-        spear.transform.position = target.transform.position;
-        spear.AddComponent<BoxCollider2D>().isTrigger = true;
-        Engine.Step();
+        bool facesLeft = dragon.transform.localScale.x > 0;
+        hero.transform.position = dragon.transform.position + new Vector3(facesLeft ? -0.55f : 0.55f, 0.1f, 0);
+        hero.SendMessage(facesLeft ? "MoveRight" : "MoveLeft");
+        Game.Strike(hero);
     }
 
     [Fact]
@@ -211,9 +211,9 @@ public class BossTests
         Assert.True(body.transform.position.x < 930);
         animator.Play("Walk");
 
-        Throw(body);
+        Slash(hero, body);
         Assert.Equal(55f, dragon.MonsterLife);
-        Assert.Null(GameObject.Find("Spear"));
+        Assert.True(hero.KidForm != null);
         Assert.True(animator.GetBool("Hit"));
         animator.Play("Hit");
         Engine.Step();
@@ -238,8 +238,7 @@ public class BossTests
         Assert.True(animator.GetBool("Heat"));
         Assert.True(Scenes.RunUntil(() => !animator.GetBool("Heat"), 60));
 
-        hero.transform.position = body.transform.position + new Vector3(-2, 0.1f, 0);
-        Throw(body);
+        Slash(hero, body);
         Assert.Equal(45f, dragon.MonsterLife);
         animator.Play("Hit");
         Engine.Step();
@@ -256,12 +255,17 @@ public class BossTests
 
         Engine.Run(2);
         animator.Play("Walk");
-        while (dragon.MonsterLife > 0) { Throw(body); Engine.Run(0.45f); }
+        while (dragon.MonsterLife > 0) { Slash(hero, body); Engine.Run(0.45f); }
         Assert.True(animator.GetBool("Die"));
         Assert.True(dragon.DeadEffect.activeSelf);
         Assert.False(dragon.enabled);
         Engine.Run(2);
         Assert.Null(GameObject.Find("Dragon"));
+        float x = hero.transform.position.x;
+        Game.Walk(KeyCode.D, () => hero.transform.position.x > x + 0.5f);
+        hero.SendMessage("Attack");
+        Assert.True(hero.animatorPlayer.GetBool("Attack"));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

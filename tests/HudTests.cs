@@ -84,24 +84,25 @@ public class HudTests
     {
         var hero = Game.NewGame();
         var gui = Game.Gui();
-        hero.DoubleJump = true;
-        hero.KnowShieldSpell = true;
+        hero.WeaponBrokenRock = true;
+        hero.AllSee = true;
         Game.Tap(GameObject.Find("ButtonPause"));
         Engine.Step();
         Game.Tap(GameObject.Find("StatusButton"));
         Assert.True(gui.StatusChar.activeSelf);
         Assert.False(gui.GameMenusOpen.activeSelf);
-        Assert.Equal(new[] { true, false, false, false, false, false, false, false, false, true },
+        Assert.Equal(new[] { false, true, false, false, false, false, false, true, false, false },
             gui.Slotsmenu.Select(s => s.activeSelf));
 
         Engine.Step();
-        gui.LastButtonName = "ring_str";
-        Game.Tap(GameObject.Find("ShowDescriptionButton"));
+        Game.Tap(gui.Slotsmenu[1]);
         Assert.True(gui.ItensDescObj.activeSelf);
         Assert.Same(gui.ItensDesc[1], Shown(gui.ItensDescObj));
-        gui.LastButtonName = "Unknown";
-        gui.SendMessage("CallItensDesc");
-        Assert.Same(gui.ItensDesc[1], Shown(gui.ItensDescObj));
+        Engine.Step();
+        Game.Tap(gui.Slotsmenu[7]);
+        Assert.Same(gui.ItensDesc[6], Shown(gui.ItensDescObj));
+        gui.SendMessage("CallItensDesc", "Unknown");
+        Assert.Same(gui.ItensDesc[6], Shown(gui.ItensDescObj));
         Game.Tap(GameObject.Find("CloseDescriptionButton"));
         Assert.False(gui.ItensDescObj.activeSelf);
         gui.SendMessage("MenuMask");

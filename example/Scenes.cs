@@ -210,8 +210,8 @@ public static class Scenes
         view.ButtonPauseAdjust = Button("ButtonPause", camera, 7, 4, "PauseGame", option);
         view.ButtonLeftAdjust = MoveButton("ButtonLeft", camera, -7, true);
         view.ButtonRightAdjust = MoveButton("ButtonRight", camera, -6, false);
-        view.ButtonAttackAdjust = Button("ButtonAttack", camera, 6, -3.5f, "Attack", player, true);
-        view.ButtonJumpAdjust = Button("ButtonJump", camera, 7, -3.5f, "Jump", player, true);
+        view.ButtonAttackAdjust = Button("ButtonAttack", camera, 6, -3.5f, "Attack", null, true);
+        view.ButtonJumpAdjust = Button("ButtonJump", camera, 7, -3.5f, "Jump", null, true);
 
         var gui = option.AddComponent<GameGUI>();
         gui.FoundPlayer = false;

@@ -10,10 +10,10 @@ public class ButtonControll : MonoBehaviour
 
     void Start()
     {
-        if (target == null) {
+        if (target == null && !FindPlayer) {
             return;
         }
-        // The handler is attached only if target is set at Start.
+        // The handler is attached if target is set at Start, or Update will find the player.
         gameObject.GetComponent<PressGesture>().StateChanged += HandleStateChanged;
     }
 

@@ -259,7 +259,7 @@ public class CharacterController : MonoBehaviour
         {
             animatorPlayer.SetBool("Walk", false);
         }
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
         {
             Jump();
         }
@@ -927,9 +927,9 @@ public class CharacterController : MonoBehaviour
             {
                 return;
             }
-            // The cast needs the ground, enough mana and a visible mana bar. PressedUp is set even
-            // when the cast fails, so the same combo cannot retry until the 0.3 second reset.
-            if (isground && CurrentMana >= 30 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
+            // The cast needs the ground, the spell, enough mana and a visible mana bar. PressedUp is
+            // set even when the cast fails, so the same combo cannot retry until the 0.3 second reset.
+            if (isground && KnowHealSpell && CurrentMana >= 30 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
             {
                 //Cura
                 CastHealing();
@@ -973,7 +973,7 @@ public class CharacterController : MonoBehaviour
             {
                 return;
             }
-            if (isground && CurrentMana >= 20 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
+            if (isground && KnowHasteSpell && CurrentMana >= 20 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
             {
                 CastHaste();
             }
@@ -1012,7 +1012,7 @@ public class CharacterController : MonoBehaviour
         {
 
             Debug.Log("cast shield");
-            if (isground && CurrentMana >= 40 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
+            if (isground && KnowShieldSpell && CurrentMana >= 40 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
             {
                 // Cast Shield
                 CastShield();
@@ -1055,7 +1055,7 @@ public class CharacterController : MonoBehaviour
         {
 
             Debug.Log("cast holy");
-            if (isground && CurrentMana >= 60 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
+            if (isground && KnowHolySpell && CurrentMana >= 60 && GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.activeSelf == true)
             {
                 // Cast Holy
                 CastHoly();
@@ -1131,9 +1131,8 @@ public class CharacterController : MonoBehaviour
         audio.PlayOneShot(PlayersAudios[5]);
         CurrentMana -= 20;
         isTrailing = true;
-        // Haste sets MoveSpeed to 1.5, which is below the default of 3, and the end of haste sets
-        // it to 1, not back to its previous value.
-        MoveSpeed = 1.5f;
+        // Haste raises MoveSpeed by half, as it does the animation speed; its end takes it back.
+        MoveSpeed *= 1.5f;
         StartCoroutine("DisableSpell");
         animatorPlayer.speed = 1.5f;
     }
@@ -1164,7 +1163,7 @@ public class CharacterController : MonoBehaviour
             // weapon level 1.
             yield return new WaitForSeconds(WeaponDamage);
             isTrailing = false;
-            MoveSpeed = 1f;
+            MoveSpeed /= 1.5f;
             animatorPlayer.speed = 1f;
         }
         else if (HolySpell.activeSelf == true)

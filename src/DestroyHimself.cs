@@ -19,8 +19,9 @@ public class DestroyHimself : MonoBehaviour {
 			
 			if(Timefader > 0.4f){
 			
-				// Colour components (0..1) are cast straight to bytes.
-				GetComponent<SpriteRenderer>().color = new Color32((byte)GetComponent<SpriteRenderer>().color.r,(byte)GetComponent<SpriteRenderer>().color.g,(byte)GetComponent<SpriteRenderer>().color.b, (byte)(GetComponent<SpriteRenderer>().color.a - 1));
+				// The colour is read in bytes (0..255), and the alpha loses one of them.
+				Color32 color = GetComponent<SpriteRenderer>().color;
+				GetComponent<SpriteRenderer>().color = new Color32(color.r,color.g,color.b, (byte)(color.a - 1));
 				Timefader = 0;
 			}
 		}

@@ -10,6 +10,7 @@ public class GatilhoMove : MonoBehaviour
 	public AudioClip SoundEffect;
 	private bool audioPlaying;
 	private Vector3 velocity = Vector3.zero;
+	private Vector3 velocityTrigger = Vector3.zero;
 	public float DampTime = 1f;
 
 	// Use this for initialization
@@ -32,7 +33,7 @@ public class GatilhoMove : MonoBehaviour
 			// DampTime is roughly how many seconds the object takes to ease into ObjectDestiny. It
 			// keeps moving every frame while ActiveEvent stays true.
 			ObjectToMove.transform.position = Vector3.SmoothDamp(ObjectToMove.transform.position, ObjectDestiny,ref velocity, DampTime);
-			this.transform.position = Vector3.SmoothDamp(this.transform.position, new Vector3(startX, destination.y, this.transform.position.z), ref velocity, DampTime);
+			this.transform.position = Vector3.SmoothDamp(this.transform.position, new Vector3(startX, destination.y, this.transform.position.z), ref velocityTrigger, DampTime);
 			// Pins the trigger back to its starting x so it only travels vertically toward
 			// destination.y.
 			this.transform.position = new Vector3(startX, this.transform.position.y, this.transform.position.z);

@@ -25,6 +25,7 @@ public class StartDialogBehavior : MonoBehaviour {
 		
 				if ( Language == SystemLanguage.Korean ) {
 				BossDialog = BossDialogKorean;
+				DialogBoss.GetComponent<SpriteRenderer> ( ).sprite = BossDialog [ 0 ];
 				PlayerDialog.GetComponent<SpriteRenderer> ( ).sprite = PlayerDialogKorean;
 			}
 	}
@@ -57,8 +58,8 @@ public class StartDialogBehavior : MonoBehaviour {
 				DialogBoss.SetActive ( false );
 				PlayerDialog.SetActive ( true );
 				yield return new WaitForSeconds ( 2.5f );
-				// BossDialog needs at least three sprites; index 0 is whatever DialogBoss shows at
-				// first.
+				// BossDialog needs at least three sprites; under Korean, Start puts index 0 on
+				// DialogBoss for the first line.
 				DialogBoss.GetComponent<SpriteRenderer>().sprite = BossDialog [ 1 ];
 				DialogBoss.SetActive ( true );
 				PlayerDialog.SetActive ( false );

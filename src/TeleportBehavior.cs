@@ -271,6 +271,7 @@ public class TeleportBehavior : MonoBehaviour {
         
         yield return new WaitForSeconds(3.9f);
 
+        GetComponent<AudioSource>().pitch = 1;
         Player.GetComponent<CharacterController>().CancelControl = false;
         Destroy(EffectCreate);
 

@@ -64,7 +64,12 @@ public class PlayerTests
         hero.DoubleJump = true;
         hero.transform.position = ground;
         Engine.Run(0.1f);
+        Engine.SetKey(KeyCode.Space, true);
+        Engine.Step();
         hero.transform.position = ground + new Vector3(0, 2, 0);
+        Engine.Run(0.1f);
+        Assert.Equal(0, Game.Count("SJumpEffect(Clone)"));
+        Engine.SetKey(KeyCode.Space, false);
         Engine.Step();
         Hold(KeyCode.Space, 1f / 60);
         Assert.Equal(hero.JumpHigh * Time.fixedDeltaTime, hero.rigidbody2D.velocity.y, 4);
@@ -230,11 +235,18 @@ public class PlayerTests
     }
 
     [Fact]
-    public void HealComboHealsWithManaAndTheBarAndNotWithoutMana()
+    public void HealComboHealsWithTheSpellManaAndTheBarAndNotWithoutThem()
     {
         var hero = Game.NewGame();
         Game.Gui().ManaBar.SetActive(true);
         hero.CurrentLife = 2;
+        Game.Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
+        Engine.Step();
+        Assert.Equal(2f, hero.CurrentLife);
+        Assert.Equal(40f, hero.CurrentMana);
+
+        hero.KnowHealSpell = true;
+        Engine.Run(0.4f);
         Game.Send(hero.gameObject, "MoveLeft", "MoveRight", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(3f, hero.CurrentLife);
@@ -256,6 +268,7 @@ public class PlayerTests
         var hero = Game.NewGame();
         Game.Gui().ManaBar.SetActive(true);
         hero.CurrentMana = 200;
+        hero.KnowHolySpell = hero.KnowShieldSpell = hero.KnowHasteSpell = true;
         Game.Send(hero.gameObject, "Attack", "Jump", "MoveLeft", "MoveRight", "Attack", "Jump");
         Engine.Step();
         Assert.Equal(140f, hero.CurrentMana);
@@ -273,7 +286,7 @@ public class PlayerTests
         Engine.Step();
         Assert.Equal(80f, hero.CurrentMana);
         Assert.True(hero.isTrailing);
-        Assert.Equal(1.5f, hero.MoveSpeed);
+        Assert.Equal(4.5f, hero.MoveSpeed);
         Engine.Run(1.1f);
         Assert.True(Game.Count("KidForm(Clone)") >= 1);
 
@@ -282,6 +295,9 @@ public class PlayerTests
         Engine.Run(0.4f);
         Game.Send(hero.gameObject, "Jump", "Attack", "Jump");
         Assert.Equal(80f, hero.CurrentMana);
+        Engine.Step(hero.WeaponDamage);
+        Assert.False(hero.isTrailing);
+        Assert.Equal(3f, hero.MoveSpeed);
     }
 
     [Fact]

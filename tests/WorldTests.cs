@@ -186,8 +186,11 @@ public class WorldTests
         Game.Room("Triggers", 452, 0.3f);
         var stone = GameObject.Find("Stone");
         Game.Put(hero, 455);
-        Assert.True(GameObject.Find("MoveTrigger").GetComponent<GatilhoMove>().ActiveEvent);
-        Engine.Run(4);
+        var lever = GameObject.Find("MoveTrigger");
+        Assert.True(lever.GetComponent<GatilhoMove>().ActiveEvent);
+        Engine.Run(0.5f);
+        Assert.Equal(stone.transform.position.y - 1, lever.transform.position.y, 3);
+        Engine.Run(3.5f);
         Assert.Equal(0.5f, stone.transform.position.y, 1);
         Assert.True(gameOver.activeSelf);
         Game.Put(hero, 460);
@@ -199,12 +202,13 @@ public class WorldTests
     {
         var hero = Game.NewGame();
         Game.Gui().ManaBar.SetActive(true);
+        hero.KnowHasteSpell = true;
         Game.Send(hero.gameObject, "MoveRight", "Attack", "Jump", "Attack", "Jump");
         Assert.True(Scenes.RunUntil(() => Game.Count("KidForm(Clone)") == 1, 2));
         var copy = GameObject.Find("KidForm(Clone)").GetComponent<SpriteRenderer>();
         Engine.Run(0.45f);
-        Assert.Equal(copy.color.g, copy.color.r);
-        Assert.Equal(0f, copy.color.a);
+        Assert.Equal(1f, copy.color.r);
+        Assert.Equal(139 / 255f, copy.color.a, 4);
         Engine.Run(0.1f);
         Assert.Null(GameObject.Find("KidForm(Clone)"));
 

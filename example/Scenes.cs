@@ -546,6 +546,7 @@ public static class Scenes
         var wolf = Enemy("Wolf", room, x, 0.3f).AddComponent<WolfBehavior>();
         wolf.MonsterSounds = Sounds("WolfSound", 5);
         wolf.DistanceToSee = 3;
+        wolf.MonsterLife = 1000;
         wolf.MagicFlare = Flare();
         Posts(room, x - 8, x + 8);
     }
@@ -738,7 +739,6 @@ public static class Scenes
         var boss = body.AddComponent<FinalBossBehavior>();
         boss.mesh = Art("mesh", body, x + 12, 0.6f);
         boss.mesh.AddComponent<Animator>();
-        boss.MonsterLife = 3000;
         boss.BossDialog = Art("BossDialog", room, x + 12, 2, false);
         boss.BossConversation = Blanks("FinalDialog", 2);
         boss.BossConversationKorean = Blanks("FinalDialogKorean", 2);

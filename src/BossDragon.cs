@@ -152,9 +152,11 @@ public class BossDragon : MonoBehaviour
 			{
 				AnimMonster.SetBool("AttackFire", true);
 			}
+			// The hit sound plays on the first frame of the state, while Hit is still set.
+			if (AnimMonster.GetBool("Hit") == true)
+				audio.PlayOneShot(AudiosBoss[1]);
 			AnimMonster.SetBool("Hit", false);
 			AnimMonster.SetBool("Heat", true);
-			audio.PlayOneShot(AudiosBoss[1]);
 			countHeat = 0;
 		}
 		

@@ -43,10 +43,12 @@ public class BossHarpiaEvento : MonoBehaviour
         if (Player.GetComponent<CharacterController>().KilledHarpiaBoss)
             Estatua.GetComponent<SpriteRenderer>().sprite = EstatuaBroken;
 
-        // Bstart is never cleared in this class, so RetornMusic is started again on every frame
-        // after the harpy dies. The restore steps repeat, but they set the same values each time.
+        // Bstart is cleared as RetornMusic starts, so the restore runs once after the harpy dies.
         if (Harp != null && Harp.GetComponent<HarpiaBoss>().HarpiaLife <= 0 && Bstart)
+        {
+            Bstart = false;
             StartCoroutine("RetornMusic");
+        }
     }
     void OnTriggerEnter2D (Collider2D coll)
     {

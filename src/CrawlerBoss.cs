@@ -28,6 +28,7 @@ public class CrawlerBoss : MonoBehaviour {
 	public AudioClip[] MonsterSounds;
 	private float timeToNextSpawn;
 	private GameObject SpawnCreate;
+	private bool Poofed;
 	public GameObject Spawn;
 	public GameObject SpawnPosition;
 		
@@ -234,19 +235,19 @@ public class CrawlerBoss : MonoBehaviour {
 		
 		
 		if (currentBaseState.nameHash == AnimDie) {
-			// Shrinks by 0.01 per frame during the death animation; from scale 1 it takes about 60
-			// frames to reach 0.4 and start the final poof.
-			if(transform.localScale.x > 0.4f){
+			// Shrinks by 0.01 per frame during the death animation, facing either way; from scale 1
+			// it takes about 60 frames to reach 0.4 and start the final poof.
+			if(transform.localScale.y > 0.4f){
 				if( audio.isPlaying == false ){
 					GetComponent<AudioSource>().clip = MonsterSounds[5];
 					audio.Play ();
 						
 				}
-				transform.localScale = new Vector3(transform.localScale.x - 0.01f, transform.localScale.y - 0.01f,0);
+				transform.localScale = new Vector3(transform.localScale.x - 0.01f * Mathf.Sign(transform.localScale.x), transform.localScale.y - 0.01f,0);
 				
-			}else{
-				// Since Die keeps running, this branch can start DelayDestroy on several frames
-				// before the object is destroyed.
+			}else if(!Poofed){
+				// Die keeps running until the object is destroyed, so the poof starts only once.
+				Poofed = true;
 				StartCoroutine("DelayDestroy");
 				AnimMonster.SetTrigger ("Poof");
 				audio.PlayOneShot(MonsterSounds[7]);

@@ -49,6 +49,7 @@ public class DCGhost : MonoBehaviour {
 	
 	void OnDisable() {
 		transform.position = StartPosition;
+		CanTakeDamage = true;
 	}
 	void Update () {
 		if(CanTakeDamage == false && MonsterLife > 0){

@@ -14,7 +14,7 @@ public class FinalBossBehavior : MonoBehaviour {
 	public GameObject[] Enemies;
 	//-------------------------
 	public float MonsterDamage = 1;
-	public float MonsterLife = 800;
+	public float MonsterLife = 3000;
 	public bool CanTakeDamage = true;
 	private float timeColor;
 	public AudioClip[] MonsterSounds;

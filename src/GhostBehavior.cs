@@ -45,13 +45,14 @@ public class GhostBehavior : MonoBehaviour
 		StartPosition = transform.position;
 	}
 	/// <summary>
-	/// Restores position and life, so disabling and re-enabling the object respawns the ghost
-	/// fresh.
+	/// Restores position, life and the end of a hit's grace, so disabling and re-enabling the
+	/// object respawns the ghost fresh.
 	/// </summary>
 	void OnDisable()
 	{
 		transform.position = StartPosition;
 		MonsterLife = maxMonsterLife;
+		CanTakeDamage = true;
 	}
 
 	// Update is called once per frame

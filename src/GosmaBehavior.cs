@@ -49,12 +49,14 @@ public class GosmaBehavior : MonoBehaviour
 		StartPosition = transform.position;
 	}
 	/// <summary>
-	/// Restores position and life, so re-enabling the object respawns the slime fresh.
+	/// Restores position, life and the end of a hit's grace, so re-enabling the object respawns
+	/// the slime fresh.
 	/// </summary>
 	void OnDisable()
 	{
 		transform.position = StartPosition;
 		MonsterLife = maxMonsterLife;
+		CanTakeDamage = true;
 	}
 
 	// Update is called once per frame
@@ -290,7 +292,7 @@ public class GosmaBehavior : MonoBehaviour
 		if(coll.gameObject.tag == "Weapon")
 		{
 			
-			Vector3 contactPoint = Vector3.zero;
+			Vector3 contactPoint = transform.position;
 			
 			// The line starts 0.2 above the slime's origin, toward the player.
 			RaycastHit2D Contact = Physics2D.Linecast(new Vector3(transform.position.x, transform.position.y + .2f, 0), Player.transform.position);
@@ -298,8 +300,8 @@ public class GosmaBehavior : MonoBehaviour
 			{
 				contactPoint = Contact.point;
 			}
-			// The flare is spawned on every hit. With no weapon on the line it appears at
-			// Vector3.zero.
+			// The flare is spawned on every hit. With no weapon on the line it appears on the
+			// slime.
 			GameObject flare = Instantiate(MagicFlare, contactPoint, Quaternion.identity) as GameObject;
 			
 			MonsterLife -= Player.GetComponent<CharacterController>().WeaponDamage;

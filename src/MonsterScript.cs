@@ -50,6 +50,7 @@ public class MonsterScript : MonoBehaviour {
 
 	void OnDisable (){
 		transform.position = StartPosition;
+		CanTakeDamage = true;
 	}
 
 	void Update (){
@@ -76,7 +77,7 @@ public class MonsterScript : MonoBehaviour {
 			return;
 		}
 		float DistanceSee = Vector3.Distance (transform.position,Player.transform.position);
-		if (DistanceSee < DistanceToSee && MonsterLife > 0) {
+		if (DistanceSee < DistanceToSee && MonsterLife > 0 && CanTakeDamage) {
 			CanWalk = true;
 				}
 		if (CanWalk) {

@@ -25,6 +25,7 @@ public class MonsterScriptGround : MonoBehaviour {
 		public GameObject MagicFlare;
 
 		private float timeColor;
+		private bool weaponSwung;
 
 
 		void Start () {
@@ -76,8 +77,12 @@ public class MonsterScriptGround : MonoBehaviour {
 						CanWalk = false;
 						AnimMonster.SetBool("Attack", false);
 						AnimMonster.SetBool("Walk", false);
-						StartCoroutine ("DelayWeapon");
+						// The hitbox swings once for each attack, however long the state lasts.
+						if (!weaponSwung)
+								StartCoroutine ("DelayWeapon");
+						weaponSwung = true;
                 }else {
+					weaponSwung = false;
 					if (MonsterLife > 0) {
 								CanWalk = true;
 					}
@@ -138,9 +143,9 @@ public class MonsterScriptGround : MonoBehaviour {
 						return;
 				}
 				if (coll.gameObject.tag == "Weapon") {
-						Vector3 point = Vector3.zero;
+						Vector3 point = transform.position;
 						// The line starts 0.2 above the center. If it does not hit a Weapon
-						// collider, point stays zero and the flare spawns at the world origin.
+						// collider, the flare spawns on the monster.
 						RaycastHit2D hit = Physics2D.Linecast (new Vector3(transform.position.x,transform.position.y+0.2f,0), Player.transform.position);
 						if (hit.collider != null && hit.collider.tag == "Weapon") {
 								point = hit.point;

@@ -259,7 +259,7 @@ public class ShadowBoss : MonoBehaviour {
 		{
 			audio.PlayOneShot(MonsterSounds[0]);
 
-			int RandomGap=Random.Range(0,6);
+			int RandomGap=Random.Range(0,7);
 
 			for(int i=0;i<7;i++)
 			{
@@ -321,9 +321,9 @@ public class ShadowBoss : MonoBehaviour {
 			
 			audio.PlayOneShot(MonsterSounds[1]);
 			
-			Vector3 HitPosition=Vector3.zero;
+			Vector3 HitPosition=transform.position;
 			// The flare goes where the line from boss to player meets a Weapon collider, otherwise
-			// at the world origin.
+			// on the boss.
 			RaycastHit2D hitInfo = Physics2D.Linecast(new Vector3(transform.position.x, transform.position.y+0.2f, 0), Player.transform.position);
 			if(hitInfo.collider.tag=="Weapon")
 				HitPosition=hitInfo.point;

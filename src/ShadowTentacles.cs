@@ -110,7 +110,10 @@ public class ShadowTentacles : MonoBehaviour {
 	}
 	void OnTriggerEnter2D ( Collider2D coll ) {
 		if ( coll.gameObject.tag == "Weapon" ) {
-		var effectPos = Vector3.zero;
+		if ( !CanTakeDamage ) {
+		return;
+		}
+		var effectPos = transform.position;
 			RaycastHit2D HitCheck = Physics2D.Linecast ( new Vector3(transform.position.x,transform.position.y + 0.2f,0),Player.transform.position);
 			// Throws if the linecast hits nothing, since collider is then null.
 			if ( HitCheck.collider.tag == "Weapon" ) {

@@ -49,7 +49,8 @@ public class SkullBehavior : MonoBehaviour {
 	{
 		transform.position = StartPosition;
 		MonsterLife = maxMonsterLife;
-		
+		CanTakeDamage = true;
+		CanWalk = true;
 	}
 	 
 	void Update () {
@@ -100,15 +101,14 @@ public class SkullBehavior : MonoBehaviour {
 		else {
 			RightHit = false;
 		}
-		// Jumped blocks a second jump only for one frame: it is cleared on any frame where the
-		// ground ray misses or Jumped was already set.
+		// Jumped blocks a second jump until the ground ray misses, once the skull is up.
 		if ( hit.collider != null && !Jumped ) {
 			audio.PlayOneShot ( MonsterSounds[0] );
 			Jumped = true;
 			rigidbody2D.velocity = Vector2.zero;
 			rigidbody2D.AddForce ( new Vector2 ( 0, 1 ) * JumpHigh );
 		}
-		else{
+		else if ( hit.collider == null ) {
 			Jumped = false;
 		}
 		if ( LeftHit ) {
@@ -154,7 +154,7 @@ public class SkullBehavior : MonoBehaviour {
 		if ( !CanTakeDamage ) {
 		return;
 		}
-		var effectPos = Vector3.zero;
+		var effectPos = transform.position;
 			RaycastHit2D HitCheck = Physics2D.Linecast ( new Vector3(transform.position.x,transform.position.y + 0.1f,0),Player.transform.position);
 			if ( HitCheck.collider.tag == "Weapon" ) {
 				effectPos = HitCheck.point;

@@ -47,8 +47,8 @@ public class WolfBehavior : MonoBehaviour {
     }
 
     /// <summary>
-    /// Restores position, life and sight, so a re-enabled wolf starts fresh. OnEnable records the
-    /// position again.
+    /// Restores position, life, sight and the end of a hit's grace, so a re-enabled wolf starts
+    /// fresh. OnEnable records the position again.
     /// </summary>
     void OnDisable ()
     {
@@ -56,6 +56,8 @@ public class WolfBehavior : MonoBehaviour {
         AnimMonster.SetBool("Howl", false);
         MonsterLife = maxMonsterLife;
         SeeActive = false;
+        CanTakeDamage = true;
+        AnimMonster.SetBool("Pain", false);
     }
 
     void Start()
@@ -215,9 +217,9 @@ public class WolfBehavior : MonoBehaviour {
         {
 
 
-            Vector3 pontoMagic = Vector3.zero;
-            // The flare spawns where the line toward the hero meets a Weapon collider, or at the
-            // world origin otherwise.
+            Vector3 pontoMagic = transform.position;
+            // The flare spawns where the line toward the hero meets a Weapon collider, or on the
+            // wolf otherwise.
             RaycastHit2D hit = Physics2D.Linecast(new Vector3(transform.position.x, transform.position.y + 0.2f, 0), Player.transform.position);
 
             if (hit.collider.tag == "Weapon" ) {

@@ -179,10 +179,13 @@ public class BossTests
         Assert.Equal(1, Game.Count("HarpyItem(Clone)"));
         Assert.True(harpyEvent.Pilar1.activeSelf);
         Game.Walk(KeyCode.A, () => hero.transform.position.x < -50);
-        Engine.Run(3);
+        var music = Camera.main.audio;
+        Assert.True(Scenes.RunUntil(() => music.isPlaying, 3));
         Assert.Null(GameObject.Find("Harpy(Clone)"));
         Assert.False(harpyEvent.Pilar1.activeSelf);
         Assert.Equal(-66.87563f, view.CameraMaxLeft);
+        Engine.Run(music.clip.length + 0.1f);
+        Assert.False(music.isPlaying);
         WalkTo(hero, GameObject.Find("HarpyItem(Clone)"), () => hero.KnowShieldSpell);
     }
 

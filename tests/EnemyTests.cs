@@ -55,12 +55,11 @@ public class EnemyTests
         Assert.True(Distance(body, hero) < monster.DistanceToSee);
         Assert.Equal(-1f, body.transform.localScale.x);
         monster.AnimMonster.Play("Attack");
-        Engine.Run(2f / 60);
-        monster.AnimMonster.Play("Walk");
-        Engine.Run(0.12f);
+        Engine.Run(0.16f);
         Assert.True(hitbox.enabled);
         Engine.Run(0.17f);
         Assert.False(hitbox.enabled);
+        monster.AnimMonster.Play("Walk");
         hero.SendMessage("MoveLeft");
         StrikeDown(hero, body, monster.AnimMonster);
     }
@@ -189,9 +188,20 @@ public class EnemyTests
         Assert.True(Scenes.RunUntil(() => wolf.MoveRight, 12));
         Assert.Equal(-1f, body.transform.localScale.x);
         hero.SendMessage("MoveRight");
-        body.transform.position = hero.transform.position + new Vector3(0.4f, 0, 0);
-        Game.Strike(hero);
+        System.Action strike = () =>
+        {
+            body.transform.position = hero.transform.position + new Vector3(0.4f, 0, 0);
+            Game.Strike(hero);
+        };
+        strike();
         Assert.True(wolf.AnimMonster.GetBool("Pain"));
+        room.SetActive(false);
+        room.SetActive(true);
+        Assert.False(wolf.AnimMonster.GetBool("Pain"));
+        strike();
+        Assert.Equal(1f, wolf.MonsterLife);
+        Engine.Run(0.45f);
+        strike();
         Assert.True(wolf.AnimMonster.GetBool("Die"));
         Engine.Run(0.6f);
         Assert.Null(GameObject.Find("Wolf"));
@@ -209,9 +219,19 @@ public class EnemyTests
         hero.AllSee = true;
         Engine.Step();
         Assert.True(skull.Skull.activeInHierarchy);
-        Assert.True(body.GetComponent<Rigidbody2D>().velocity.y > 0);
+        var rise = body.GetComponent<Rigidbody2D>();
+        float jump = rise.velocity.y;
+        Assert.True(jump > 0);
         Engine.Run(0.5f);
         Assert.Equal(709.5f, body.transform.position.x, 1);
+        rise.velocity = new Vector2(0, jump / 2);
+        Engine.Run(3f / 60);
+        Assert.Equal(jump / 2, rise.velocity.y);
+        body.transform.position += new Vector3(0, 2, 0);
+        Engine.Step();
+        body.transform.position -= new Vector3(0, 2, 0);
+        Engine.Step();
+        Assert.Equal(jump, rise.velocity.y);
         Assert.True(Scenes.RunUntil(() => skull.MovLeftRight < 0, 5));
         Engine.Run(0.5f);
         Assert.True(body.transform.position.x > 708.2f);

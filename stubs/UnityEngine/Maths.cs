@@ -202,6 +202,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
+        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
     }
 
     public struct LayerMask

@@ -277,14 +277,14 @@ public class CharacterController : MonoBehaviour
                 // While haste is active, a copy of KidForm is spawned every trailTime seconds with
                 // its animator off, a frozen sprite and partial alpha, and it fades out over 0.5
                 // seconds.
-                GameObject gameObject = Instantiate(KidForm, new Vector3(transform.position.x, transform.position.y - 0.11f, transform.position.z), Quaternion.identity) as GameObject;
-                gameObject.GetComponent<Animator>().enabled = false;
-                gameObject.GetComponent<SpriteRenderer>().sprite = KidForm.GetComponent<SpriteRenderer>().sprite;
-                gameObject.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 140);
-                gameObject.AddComponent<DestroyHimself>();
-                gameObject.GetComponent<DestroyHimself>().timeToDestroy = 0.5f;
-                gameObject.GetComponent<DestroyHimself>().fader = true;
-                gameObject.transform.localScale = transform.localScale;
+                GameObject trail = Instantiate(KidForm, new Vector3(transform.position.x, transform.position.y - 0.11f, transform.position.z), Quaternion.identity) as GameObject;
+                trail.GetComponent<Animator>().enabled = false;
+                trail.GetComponent<SpriteRenderer>().sprite = KidForm.GetComponent<SpriteRenderer>().sprite;
+                trail.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 140);
+                trail.AddComponent<DestroyHimself>();
+                trail.GetComponent<DestroyHimself>().timeToDestroy = 0.5f;
+                trail.GetComponent<DestroyHimself>().fader = true;
+                trail.transform.localScale = transform.localScale;
             }
         }
 
@@ -699,9 +699,9 @@ public class CharacterController : MonoBehaviour
     public void GetItem(GameObject item)
     {
         audio.PlayOneShot(PlayersAudios[7]);
-        string test = item.gameObject.name;
+        string itemName = item.gameObject.name;
         Sprite Itemgetsprite = null;
-        if (test == "KeyStone(Clone)")
+        if (itemName == "KeyStone(Clone)")
         {
             KeyStone = true;
             // nao pausar o jogo
@@ -712,52 +712,52 @@ public class CharacterController : MonoBehaviour
             // Every item except KeyStone locks control until DelayDesativeText runs 5 seconds
             // later.
             CancelControl = true;
-            if (test == "BootsJump(Clone)")
+            if (itemName == "BootsJump(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[0];
                 DoubleJump = true;
             }
-            else if (test == "RingRock(Clone)")
+            else if (itemName == "RingRock(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[1];
                 WeaponBrokenRock = true;
             }
-            else if (test == "StaffOfMana(Clone)")
+            else if (itemName == "StaffOfMana(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[2];
                 GameObject.Find("GameOption").GetComponent<GameGUI>().ManaBar.SetActive(true);
             }
-            else if (test == "HealSpell(Clone)")
+            else if (itemName == "HealSpell(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[3];
                 KnowHealSpell = true;
             }
-            else if (test == "HasteSpell(Clone)")
+            else if (itemName == "HasteSpell(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[4];
                 KnowHasteSpell = true;
             }
-            else if (test == "ArmorOfPower(Clone)")
+            else if (itemName == "ArmorOfPower(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[5];
                 ArmorPower = true;
             }
-            else if (test == "HelmetOfTrue(Clone)")
+            else if (itemName == "HelmetOfTrue(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[6];
                 AllSee = true;
             }
-            else if (test == "AmuletOfMage(Clone)")
+            else if (itemName == "AmuletOfMage(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[7];
                 AmuletOfMage = true;
             }
-            else if (test == "HolySpell(Clone)")
+            else if (itemName == "HolySpell(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[8];
                 KnowHolySpell = true;
             }
-            else if (test == "ShieldSpell(Clone)")
+            else if (itemName == "ShieldSpell(Clone)")
             {
                 Itemgetsprite = GameObject.Find("GameOption").GetComponent<GameGUI>().ItensDesc[9];
                 KnowShieldSpell = true;

@@ -80,12 +80,12 @@ public class CrawlerBoss : MonoBehaviour {
 
 		timeToNextSpawn += Time.deltaTime;
 	
-		float dist2 = Vector3.Distance(transform.position, Player.transform.position);
+		float dist = Vector3.Distance(transform.position, Player.transform.position);
 
 
 		// Inside attack range the boss stops walking; a new attack starts only when more than 2.5
 		// seconds have passed since the last one.
-		if(dist2 < DistanceToAttack){
+		if(dist < DistanceToAttack){
 			if(TimeNextAttack > 2.5f){
 					AnimMonster.SetTrigger ("Attack");
 					StartCoroutine("DelayWeapon");
@@ -103,7 +103,7 @@ public class CrawlerBoss : MonoBehaviour {
 			// While the player falls, or rises close by, the boss holds still instead of chasing
 			// under a jump.
 			if(Player.gameObject.rigidbody2D.velocity.y <= -0.05 
-			   || (Player.gameObject.rigidbody2D.velocity.y >= 0.05 && dist2 < DistanceToAttack)
+			   || (Player.gameObject.rigidbody2D.velocity.y >= 0.05 && dist < DistanceToAttack)
 			   ){
 				return;
 			}
@@ -117,10 +117,10 @@ public class CrawlerBoss : MonoBehaviour {
 			}
 			
 			
-			float step2 =  MoveSpeed * Time.deltaTime;
+			float step =  MoveSpeed * Time.deltaTime;
 			// Only x changes: y and z are kept from the boss, so it tracks the player horizontally
 			// and never climbs.
-			transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step2);
+			transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
 			if (audio.isPlaying == false) {
 				GetComponent<AudioSource>().clip = MonsterSounds[3];
 				audio.Play ();
@@ -174,10 +174,10 @@ public class CrawlerBoss : MonoBehaviour {
 		if (coll.gameObject.tag == "Weapon") {
 
 			Vector3 hit_pos = Vector3.zero;
-			RaycastHit2D hit2 = Physics2D.Linecast(transform.position, coll.transform.position);
-			if(hit2.collider != null){
-				if(hit2.collider.tag == "Weapon"){
-					hit_pos = hit2.point;
+			RaycastHit2D hit = Physics2D.Linecast(transform.position, coll.transform.position);
+			if(hit.collider != null){
+				if(hit.collider.tag == "Weapon"){
+					hit_pos = hit.point;
 					
 					if(Player.GetComponent<CharacterController>().ActiveHoly == true){
 							Instantiate(HolyFlare, hit_pos, Quaternion.identity);

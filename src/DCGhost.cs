@@ -111,8 +111,8 @@ public class DCGhost : MonoBehaviour {
 					}
 			
 			
-					float step2 =  MoveSpeed * Time.deltaTime;
-					transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step2);
+					float step =  MoveSpeed * Time.deltaTime;
+					transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
 			}
 		}
 		
@@ -144,10 +144,10 @@ public class DCGhost : MonoBehaviour {
 		if (coll.gameObject.tag == "Weapon") {
 
 			Vector3 hit_pos = Vector3.zero;
-			RaycastHit2D hit2 = Physics2D.Linecast(transform.position, coll.transform.position);
-			if(hit2.collider != null){
-				if(hit2.collider.tag == "Weapon"){
-					hit_pos = hit2.point;
+			RaycastHit2D hit = Physics2D.Linecast(transform.position, coll.transform.position);
+			if(hit.collider != null){
+				if(hit.collider.tag == "Weapon"){
+					hit_pos = hit.point;
 					Instantiate(MagicFlare, hit_pos, Quaternion.identity);
 				}
 			}

@@ -54,11 +54,11 @@ public class SaveBehavior : MonoBehaviour {
 		// Player is assigned only here; the trigger and button handlers read this field.
 		Player=GameObject.FindGameObjectWithTag("Player");
 
-		float print=Vector3.Distance(transform.position,Player.transform.position);
+		float distance=Vector3.Distance(transform.position,Player.transform.position);
 
 		// Cancel is cleared only once the player is at least 1 unit away, so an answered prompt
 		// stays shut until the player walks off.
-		if(print>=1.0f)
+		if(distance>=1.0f)
 			Cancel=false;
 
 	}

@@ -130,7 +130,7 @@ public class ShadowBoss : MonoBehaviour {
 
 		Player=GameObject.FindGameObjectWithTag("Player");
 
-		float print=Vector3.Distance(transform.position,Player.transform.position);
+		float distance=Vector3.Distance(transform.position,Player.transform.position);
 
 
 

@@ -138,13 +138,13 @@ public class WolfBehavior : MonoBehaviour {
         
         // Rays of 0.1 units on each side turn the wolf away from a "Finish" collider, even while
         // it is not walking.
-        RaycastHit2D hit2 = Physics2D.Raycast(transform.position, -Vector2.right, 0.1f);
-        RaycastHit2D hit3 = Physics2D.Raycast(transform.position, Vector2.right, 0.1f);
+        RaycastHit2D hitLeft = Physics2D.Raycast(transform.position, -Vector2.right, 0.1f);
+        RaycastHit2D hitRight = Physics2D.Raycast(transform.position, Vector2.right, 0.1f);
 
-        if (hit2.collider != null)
+        if (hitLeft.collider != null)
         {
 
-            if (hit2.collider.tag == "Finish")
+            if (hitLeft.collider.tag == "Finish")
             {
 
                 MoveLeft = false;
@@ -154,10 +154,10 @@ public class WolfBehavior : MonoBehaviour {
 
         }
         
-        if (hit3.collider != null)
+        if (hitRight.collider != null)
         {
 
-            if (hit3.collider.tag == "Finish")
+            if (hitRight.collider.tag == "Finish")
             {
 
                 MoveLeft = true;

@@ -16,7 +16,7 @@ public class AutoDisableSpell : MonoBehaviour
             timecount += Time.deltaTime;
             // The counter resets before deactivating, so the next time the object is enabled it
             // stays active another full 2 seconds.
-            if (timecount >= (float)2)
+            if (timecount >= 2)
             {
                 timecount = 0;
                 this.gameObject.SetActive(false);

@@ -247,18 +247,18 @@ public class BossDragon : MonoBehaviour
 		audio.PlayOneShot(AudiosBoss[4]);
 		// The sign of the scale gives the fire its direction. BossDragonFire moves by -MoveSpeed,
 		// so a scale of 1 moves it left.
-		Fire1.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x * 1;
+		Fire1.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x;
 		Debug.Log (Fire1.GetComponent<BossDragonFire>().MoveSpeed.ToString());
 		Fire1.GetComponent<BossDragonFire>().enabled = true;
 		yield return new WaitForSeconds (fireball2);
 		audio.PlayOneShot(AudiosBoss[4]);
 		GameObject Fire2 = Instantiate(FireBall, new Vector3 (transform.position.x + PosX, transform.position.y + 0.3f, transform.position.z), Quaternion.identity)as GameObject;
-		Fire2.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x * 1;
+		Fire2.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x;
 		Fire2.GetComponent<BossDragonFire>().enabled = true;
 		yield return new WaitForSeconds (fireball3);
 		audio.PlayOneShot(AudiosBoss[4]);
 		GameObject Fire3 = Instantiate(FireBall, new Vector3 (transform.position.x + PosX, transform.position.y + 0.3f, transform.position.z), Quaternion.identity)as GameObject;
-		Fire3.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x * 1;
+		Fire3.GetComponent<BossDragonFire>().MoveSpeed = transform.localScale.x;
 		Fire3.GetComponent<BossDragonFire>().enabled = true;
 	}
 	IEnumerator DelayWalk()

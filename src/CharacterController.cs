@@ -119,11 +119,11 @@ public class CharacterController : MonoBehaviour
 
         if (isground)
         {
-            (GetComponent<BoxCollider2D>().sharedMaterial).friction = 4;
+            GetComponent<BoxCollider2D>().sharedMaterial.friction = 4;
         }
         else
         {
-            (GetComponent<BoxCollider2D>().sharedMaterial).friction = (1);
+            GetComponent<BoxCollider2D>().sharedMaterial.friction = 1;
         }
 
         if (isground == false)
@@ -1089,7 +1089,7 @@ public class CharacterController : MonoBehaviour
         // Healing equals WeaponLevel points. It fills normal life first and then fortified life,
         // and stops early once both are full; for example, at level 3 with 1 point missing, 1 goes
         // to life and 2 to fortified life if there is room.
-        float Heal = 1 * GameObject.Find("GameOption").GetComponent<GameGUI>().WeaponLevel;
+        float Heal = GameObject.Find("GameOption").GetComponent<GameGUI>().WeaponLevel;
         while (Heal > 0)
         {
             if (CurrentLife < PlayerLife)

@@ -120,7 +120,7 @@ public class CrawlerBoss : MonoBehaviour {
 			float step =  MoveSpeed * Time.deltaTime;
 			// Only x changes: y and z are kept from the boss, so it tracks the player horizontally
 			// and never climbs.
-			transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
+			transform.position = Vector3.MoveTowards(transform.position, new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
 			if (audio.isPlaying == false) {
 				GetComponent<AudioSource>().clip = MonsterSounds[3];
 				audio.Play ();

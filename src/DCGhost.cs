@@ -112,7 +112,7 @@ public class DCGhost : MonoBehaviour {
 			
 			
 					float step =  MoveSpeed * Time.deltaTime;
-					transform.position = Vector3.MoveTowards(new Vector3(transform.position.x,transform.position.y,transform.position.z) , new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
+					transform.position = Vector3.MoveTowards(transform.position, new Vector3(Player.transform.position.x,transform.position.y,transform.position.z), step);
 			}
 		}
 		

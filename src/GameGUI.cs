@@ -145,7 +145,7 @@ public class GameGUI : MonoBehaviour {
                 Dezena.SetActive(true);
                 Unidade.SetActive(true);
                 Centena.SetActive(true);
-                Unidade.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse((TotalCoin.ToString().Substring(2, 1)))];
+                Unidade.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse(TotalCoin.ToString().Substring(2, 1))];
                 Dezena.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse(TotalCoin.ToString().Substring(1, 1))];
                 Centena.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse(TotalCoin.ToString().Substring(0, 1))];
 

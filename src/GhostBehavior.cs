@@ -102,7 +102,7 @@ public class GhostBehavior : MonoBehaviour
 			gameObject.GetComponentInChildren<SpriteRenderer>().color = Color.white;
 		}
 		
-		float distance = (Vector3.Distance(transform.position, Player.transform.position));
+		float distance = Vector3.Distance(transform.position, Player.transform.position);
 
 		// The ghost starts chasing only when the player is in range, it is alive, it is not
 		// recovering from a hit and no attack is pending.
@@ -168,7 +168,7 @@ public class GhostBehavior : MonoBehaviour
 			if(Contact.collider != null && Contact.collider.tag == "Weapon")
 			{
 				contactPoint = Contact.point;
-				GameObject flare = Instantiate(MagicFlare, contactPoint, Quaternion.identity) as GameObject;
+				Instantiate(MagicFlare, contactPoint, Quaternion.identity);
 			}
 			
 			

@@ -68,12 +68,12 @@ public class GosmaBehavior : MonoBehaviour
 			TimeToNextAttack += Time.deltaTime;
 		}
 		AnimMonster.SetBool("Ground",isground);
-		RaycastHit2D Top = Physics2D.Raycast((Vector2)transform.position, Vector2.up, 1);
+		RaycastHit2D Top = Physics2D.Raycast(transform.position, Vector2.up, 1);
 		// A 0.1-unit ray down decides grounding. The left and right rays detect "Finish" walls
 		// that turn the slime around.
-		RaycastHit2D Contact = Physics2D.Raycast((Vector2)transform.position, -Vector2.up, .1f);
-		RaycastHit2D FrontLeft = Physics2D.Raycast((Vector2)transform.position, -Vector2.right, .1f);
-		RaycastHit2D FrontRight = Physics2D.Raycast((Vector2)transform.position, Vector2.right, .1f);
+		RaycastHit2D Contact = Physics2D.Raycast(transform.position, -Vector2.up, .1f);
+		RaycastHit2D FrontLeft = Physics2D.Raycast(transform.position, -Vector2.right, .1f);
+		RaycastHit2D FrontRight = Physics2D.Raycast(transform.position, Vector2.right, .1f);
 		if(Contact)
 		{
 			isground = true;
@@ -113,7 +113,7 @@ public class GosmaBehavior : MonoBehaviour
 		{
 			if(TimeToNextAttack > 1)
 			{
-				float distance = (Vector3.Distance(transform.position, Player.transform.position));
+				float distance = Vector3.Distance(transform.position, Player.transform.position);
 				if(distance < DistanceToSee)
 				{
 					// localScale.x of 1 means facing left, as set when MoveLeft. The slime only
@@ -147,7 +147,7 @@ public class GosmaBehavior : MonoBehaviour
 		{
 			if(TimeToNextAttack > 2)
 			{
-				float distance = (Vector3.Distance(transform.position, Player.transform.position));
+				float distance = Vector3.Distance(transform.position, Player.transform.position);
 				if(distance < DistanceToSee * 4)
 				{
 					if(transform.localScale.x == 1 && transform.position.x > Player.transform.position.x || transform.localScale.x == -1 && transform.position.x < Player.transform.position.x)
@@ -177,7 +177,7 @@ public class GosmaBehavior : MonoBehaviour
 		{
 			if(TimeToNextAttack > 1)
 			{
-				float distance = (Vector3.Distance(transform.position, Player.transform.position));
+				float distance = Vector3.Distance(transform.position, Player.transform.position);
 				if(distance < DistanceToSee * 2)
 				{
 					if(transform.localScale.x == 1 && transform.position.x > Player.transform.position.x || transform.localScale.x == -1 && transform.position.x < Player.transform.position.x)
@@ -302,7 +302,7 @@ public class GosmaBehavior : MonoBehaviour
 			}
 			// The flare is spawned on every hit. With no weapon on the line it appears on the
 			// slime.
-			GameObject flare = Instantiate(MagicFlare, contactPoint, Quaternion.identity) as GameObject;
+			Instantiate(MagicFlare, contactPoint, Quaternion.identity);
 			
 			MonsterLife -= Player.GetComponent<CharacterController>().WeaponDamage;
 			audio.PlayOneShot(MonsterSounds[0]);

@@ -134,8 +134,8 @@ public class GameGUI : MonoBehaviour {
             {
                 Dezena.SetActive(true);
                 Unidade.SetActive(true);
-                // For 47 the string is "47": Substring(1,1) gives "4"? No, it gives "7" for the
-                // units and Substring(0,1) gives "4" for the tens.
+                // For 47 the string is "47": Substring(1,1) gives "7" for the units and
+                // Substring(0,1) gives "4" for the tens.
                 Unidade.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse(TotalCoin.ToString().Substring(1, 1))];
                 Dezena.GetComponent<SpriteRenderer>().sprite = SpritesNumbers[int.Parse(TotalCoin.ToString().Substring(0, 1))];
                 Centena.SetActive(false);
